@@ -242,7 +242,7 @@ public class Story_controller_ver2 : MonoBehaviour {
 
         // The first entry in Characters is taken as the speaker, and its side decides which name
         // plate shows.
-        if (DI.dialogEvent[currentAction].Characters[0].cPosition == DialogInfo.Position.Left)
+        if (DI.dialogEvent[currentAction].Characters[0].cPosition == DialogInfo.CPosition.Left)
         {
             CNameRight.transform.parent.gameObject.SetActive(false);
             CNameLeft.transform.parent.gameObject.SetActive(true);
@@ -268,7 +268,7 @@ public class Story_controller_ver2 : MonoBehaviour {
             switch (_cInfo.fadeType)
             {
                 case DialogInfo.FadeType.In:
-                    if (_cInfo.cPosition == DialogInfo.Position.Left)
+                    if (_cInfo.cPosition == DialogInfo.CPosition.Left)
                     {
                         GameObject go = Instantiate(CLeft, CharaGroup.transform.position, CharaGroup.transform.rotation) as GameObject;
                         go.transform.GetChild(0).GetComponent<Image>().sprite = _cInfo.cSprite;

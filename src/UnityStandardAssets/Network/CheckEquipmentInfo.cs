@@ -19,6 +19,12 @@ namespace UnityStandardAssets.Network{
 		[SyncVar] public int player2ClothSerial;
 		[SyncVar] public string player1name;
 		[SyncVar] public string player2name;
+		// The setters that the engine's network build step writes for each [SyncVar] field.
+		public int Networkplayer1CapSerial { get { return player1CapSerial; } set { player1CapSerial = value; } }
+		public int Networkplayer1ClothSerial { get { return player1ClothSerial; } set { player1ClothSerial = value; } }
+		public int Networkplayer2CapSerial { get { return player2CapSerial; } set { player2CapSerial = value; } }
+		public int Networkplayer2ClothSerial { get { return player2ClothSerial; } set { player2ClothSerial = value; } }
+		public string Networkplayer2name { get { return player2name; } set { player2name = value; } }
 		public Sprite[] Caps,Clothes;
 		public GameObject myAvatar;
 		public GameObject othersAvatar, localAvatar,countDownNumber,othersNameTag;

@@ -1,0 +1,308 @@
+// Stand-in for the Unity engine's object model: Object, GameObject, Component, Behaviour, MonoBehaviour,
+// with destroy at the end of the frame, Instantiate's copying rules and the messages sent by reflection.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Field)]
+	public class SerializeField : Attribute { }
+
+	public abstract class PropertyAttribute : Attribute { }
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public class HideInInspector : Attribute { }
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
+
+	public class Object
+	{
+		[NonSerialized] internal bool destroyed;
+		public string name;
+
+		internal bool Alive { get { return !destroyed; } }
+
+		public static bool operator ==(Object a, Object b)
+		{
+			bool aNull = (object)a == null || a.destroyed;
+			bool bNull = (object)b == null || b.destroyed;
+			if (aNull || bNull)
+				return aNull && bNull;
+			return ReferenceEquals(a, b);
+		}
+		public static bool operator !=(Object a, Object b) { return !(a == b); }
+		public static implicit operator bool(Object o) { return (object)o != null && !o.destroyed; }
+		public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
+		public override int GetHashCode() { return base.GetHashCode(); }
+		public override string ToString() { return name; }
+
+		public static void Destroy(Object obj) { Destroy(obj, 0f); }
+		public static void Destroy(Object obj, float t)
+		{
+			if (obj)
+				Engine.QueueDestroy(obj, Time.time + t);
+		}
+		public static void DontDestroyOnLoad(Object target)
+		{
+			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+			if (go)
+				go.transform.root.gameObject.keptOnLoad = true;
+		}
+
+		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null, null); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position, rotation, null); }
+		public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, null, null, parent); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null, null); }
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, position, rotation, null); }
+		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Clone(original, null, null, parent); }
+
+		public static T FindObjectOfType<T>() where T : Object
+		{
+			foreach (GameObject go in Engine.SceneObjects())
+				if (go.activeInHierarchy)
+					foreach (Component c in go.components)
+						if (c is T t)
+							return t;
+			return null;
+		}
+	}
+
+	public sealed class GameObject : Object
+	{
+		internal readonly List<Component> components = new List<Component>();
+		[NonSerialized] internal bool activeSelfFlag = true;
+		[NonSerialized] internal bool prefab;
+		[NonSerialized] internal bool keptOnLoad;
+		public string tag = "Untagged";
+		public int layer;
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name) : this(name, true) { }
+		public GameObject(string name, params Type[] components) : this(name, true)
+		{
+			foreach (Type t in components)
+				AddComponent(t);
+		}
+		internal GameObject(string name, bool withTransform)
+		{
+			this.name = name;
+			Engine.Register(this);
+			if (withTransform)
+				Attach(new Transform());
+		}
+
+		public Transform transform { get { return (Transform)components[0]; } }
+		public GameObject gameObject { get { return this; } }
+		public bool activeSelf { get { return activeSelfFlag; } }
+		public bool activeInHierarchy
+		{
+			get
+			{
+				if (destroyed)
+					return false;
+				for (Transform t = transform; t != null; t = t.parentTransform)
+					if (!t.gameObject.activeSelfFlag)
+						return false;
+				return true;
+			}
+		}
+		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+		internal bool InScene { get { return !destroyed && !transform.root.gameObject.prefab; } }
+
+		public void SetActive(bool value)
+		{
+			if (activeSelfFlag == value)
+				return;
+			bool was = activeInHierarchy;
+			activeSelfFlag = value;
+			bool now = activeInHierarchy;
+			if (was != now && InScene)
+				Engine.ActivationChanged(transform, now);
+		}
+
+		public bool CompareTag(string t) { return tag == t; }
+
+		internal void Attach(Component c)
+		{
+			c.go = this;
+			components.Add(c);
+		}
+
+		public Component AddComponent(Type type)
+		{
+			Component c = (Component)Activator.CreateInstance(type, true);
+			if (c is RectTransform rt && !(transform is RectTransform))
+			{
+				// As in the engine, a RectTransform takes the place of the plain Transform.
+				Transform old = transform;
+				rt.go = this;
+				rt.localPos = old.localPos; rt.localRot = old.localRot; rt.localScl = old.localScl;
+				rt.parentTransform = old.parentTransform;
+				if (old.parentTransform != null)
+					old.parentTransform.children[old.parentTransform.children.IndexOf(old)] = rt;
+				foreach (Transform child in old.children) { child.parentTransform = rt; rt.children.Add(child); }
+				components[0] = rt;
+				return rt;
+			}
+			if (c is Transform)
+				return transform;
+			Attach(c);
+			if (InScene && activeInHierarchy)
+				Engine.Awaken(c);
+			return c;
+		}
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+		public Component GetComponent(Type type)
+		{
+			foreach (Component c in components)
+				if (!c.destroyed && type.IsInstanceOfType(c))
+					return c;
+			return null;
+		}
+		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+		public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
+		public T[] GetComponents<T>()
+		{
+			List<T> list = new List<T>();
+			foreach (Component c in components)
+				if (!c.destroyed && c is T t)
+					list.Add(t);
+			return list.ToArray();
+		}
+
+		public void SendMessage(string methodName) { foreach (Component c in components.ToArray()) Engine.Send(c, methodName); }
+
+		public static GameObject Find(string name)
+		{
+			foreach (GameObject go in Engine.SceneObjects())
+			{
+				if (!go.activeInHierarchy)
+					continue;
+				if (name.Contains("/"))
+				{
+					string path = name.TrimStart('/');
+					string first = path.Split('/')[0];
+					if (go.name == first && go.transform.parentTransform == null)
+					{
+						Transform t = go.transform.Find(path.Substring(first.Length).TrimStart('/'));
+						if (t != null && t.gameObject.activeInHierarchy)
+							return t.gameObject;
+					}
+				}
+				else if (go.name == name)
+					return go;
+			}
+			return null;
+		}
+		public static GameObject FindGameObjectWithTag(string tag)
+		{
+			foreach (GameObject go in Engine.SceneObjects())
+				if (go.activeInHierarchy && go.tag == tag)
+					return go;
+			return null;
+		}
+		public static GameObject[] FindGameObjectsWithTag(string tag)
+		{
+			List<GameObject> list = new List<GameObject>();
+			foreach (GameObject go in Engine.SceneObjects())
+				if (go.activeInHierarchy && go.tag == tag)
+					list.Add(go);
+			return list.ToArray();
+		}
+	}
+
+	public class Component : Object
+	{
+		[NonSerialized] internal GameObject go;
+
+		public GameObject gameObject { get { return go; } }
+		public Transform transform { get { return go.transform; } }
+		public string tag { get { return go.tag; } set { go.tag = value; } }
+		public new string name { get { return go.name; } set { go.name = value; } }
+		public Component GetComponent(Type type) { return go.GetComponent(type); }
+		public T GetComponent<T>() { return go.GetComponent<T>(); }
+		public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
+		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
+		public bool CompareTag(string t) { return go.tag == t; }
+		public void SendMessage(string methodName) { go.SendMessage(methodName); }
+		// Not engine API: the engine's own per-frame work for a built-in component (audio, animation, physics).
+		internal virtual void Tick(float deltaTime) { }
+	}
+
+	public class Behaviour : Component
+	{
+		[NonSerialized] internal bool enabledFlag = true;
+		public bool enabled
+		{
+			get { return enabledFlag; }
+			set
+			{
+				if (enabledFlag == value)
+					return;
+				enabledFlag = value;
+				if (go != null && go.InScene && go.activeInHierarchy)
+					Engine.EnabledChanged(this, value);
+			}
+		}
+		public bool isActiveAndEnabled { get { return enabledFlag && go.activeInHierarchy; } }
+	}
+
+	public class Coroutine
+	{
+		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		internal MonoBehaviour owner;
+		internal object waitingFor;
+		internal float resumeAt;
+		internal bool done;
+		internal IEnumerator routine;
+		internal string methodName;
+		internal int startFrame;
+	}
+
+	public class YieldInstruction { }
+
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal float seconds;
+		public WaitForSeconds(float seconds) { this.seconds = seconds; }
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		[NonSerialized] internal bool awoken;
+		[NonSerialized] internal bool started;
+
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(string methodName)
+		{
+			MethodInfo m = Engine.FindMethod(GetType(), methodName);
+			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
+		}
+		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.routine == routine); }
+		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
+		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.methodName == methodName); }
+		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
+
+		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
+		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
+		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
+		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
+
+		public static void print(object message) { Debug.Log(message); }
+	}
+
+	public static class Debug
+	{
+		public static bool enabled = false;
+		public static void Log(object message) { if (enabled) Console.WriteLine(message); }
+		public static void LogWarning(object message) { Log(message); }
+		public static void LogError(object message) { Log(message); }
+	}
+}
