@@ -152,9 +152,9 @@ public class button_Transform : MonoBehaviour
 
 	void multiTouchCheck()
 	{
+			touchCount = Input.touchCount;
 			if(Input.touchCount > 0)
 		{
-			touchCount = Input.touchCount;
 			// A large start distance so the nearest touch always replaces it.
 			mousePos = new Vector3(10000,10000,10000);
 		for (int i = 0; i < touchCount; i++) 

@@ -18,6 +18,8 @@ namespace UnityEngine
 		public static Action<string> SceneLoaded;
 		/// <summary>The sounds that PlayOneShot played, in order, since the last reset.</summary>
 		public static readonly List<AudioClip> OneShots = new List<AudioClip>();
+		/// <summary>The exceptions thrown by the scripts' messages since the last reset, which the engine logs.</summary>
+		public static readonly List<Exception> Errors = new List<Exception>();
 
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -56,7 +58,7 @@ namespace UnityEngine
 				foreach (Component c in go.components)
 					c.destroyed = true;
 			}
-			objects.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear(); OneShots.Clear();
+			objects.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear(); OneShots.Clear(); Errors.Clear();
 			SceneLoaded = null;
 			mouseTarget = null; pendingLoad = null;
 			frame = 0;
@@ -161,8 +163,9 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-				throw;
+				// As in the engine, an exception in a message is logged and the frame goes on.
+				Errors.Add(e.InnerException);
+				return null;
 			}
 			if (result is IEnumerator routine && (name == "Start"))
 				StartCoroutine((MonoBehaviour)c, routine, null);
@@ -267,7 +270,18 @@ namespace UnityEngine
 			while (co.stack.Count > 0)
 			{
 				IEnumerator top = co.stack.Peek();
-				if (!top.MoveNext())
+				bool more;
+				try
+				{
+					more = top.MoveNext();
+				}
+				catch (Exception e)
+				{
+					Errors.Add(e);
+					co.stack.Clear();
+					break;
+				}
+				if (!more)
 				{
 					co.stack.Pop();
 					continue;

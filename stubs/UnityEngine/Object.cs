@@ -62,6 +62,17 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, position, rotation, null); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Clone(original, null, null, parent); }
 
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			List<T> found = new List<T>();
+			foreach (GameObject go in Engine.SceneObjects())
+				if (go.activeInHierarchy)
+					foreach (Component c in go.components)
+						if (c is T t && !c.destroyed)
+							found.Add(t);
+			return found.ToArray();
+		}
+
 		public static T FindObjectOfType<T>() where T : Object
 		{
 			foreach (GameObject go in Engine.SceneObjects())
