@@ -26,7 +26,10 @@ public abstract class GameTest : IDisposable
 
 	static object Copy(object value) { return value is Array a ? a.Clone() : value; }
 
-	protected GameTest()
+	protected GameTest() { ResetGame(); }
+
+	/// <summary>A fresh start: the engine reset and the game's statics as they were before any test.</summary>
+	protected static void ResetGame()
 	{
 		Engine.Reset();
 		foreach (Tuple<FieldInfo, object> s in initialStatics)
@@ -39,6 +42,14 @@ public abstract class GameTest : IDisposable
 	{
 		if (Engine.Errors.Count > 0)
 			throw new Exception("a script threw: " + Engine.Errors[0], Engine.Errors[0]);
+	}
+
+	/// <summary>Runs frames of 1/60 s until the condition holds (at most a minute of frames).</summary>
+	protected static void RunUntil(Func<bool> condition)
+	{
+		for (int i = 0; i < 3600 && !condition(); i++)
+			Engine.Step(1f / 60f);
+		Assert.True(condition());
 	}
 
 	/// <summary>Runs frames of 1/60 s for the given seconds.</summary>
