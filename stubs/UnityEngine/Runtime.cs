@@ -245,6 +245,25 @@ namespace UnityEngine
 		public Vector3 size = Vector3.one;
 		public Vector3 center = Vector3.zero;
 		internal override bool Contains(Vector3 p) { return Mathf.Abs(p.x - center.x) <= size.x / 2 && Mathf.Abs(p.y - center.y) <= size.y / 2; }
+
+		// The world box around its eight corners, lowest corner first.
+		Vector3[] WorldBox()
+		{
+			Vector3 min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue), max = -min;
+			for (int i = 0; i < 8; i++)
+			{
+				Vector3 p = transform.TransformPoint(center + Vector3.Scale(size / 2, new Vector3((i & 1) * 2 - 1, (i & 2) - 1, (i & 4) / 2 - 1)));
+				min = new Vector3(Mathf.Min(min.x, p.x), Mathf.Min(min.y, p.y), Mathf.Min(min.z, p.z));
+				max = new Vector3(Mathf.Max(max.x, p.x), Mathf.Max(max.y, p.y), Mathf.Max(max.z, p.z));
+			}
+			return new[] { min, max };
+		}
+
+		internal bool Touches(BoxCollider other)
+		{
+			Vector3[] a = WorldBox(), b = other.WorldBox();
+			return a[0].x <= b[1].x && b[0].x <= a[1].x && a[0].y <= b[1].y && b[0].y <= a[1].y && a[0].z <= b[1].z && b[0].z <= a[1].z;
+		}
 	}
 
 	public class Collision
@@ -252,10 +271,33 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 	}
 
-	/// <summary>Moves its object by its velocity each frame.</summary>
+	/// <summary>Moves its object by its velocity each frame; then a new contact of its box colliders with another
+	/// active object's box collider sends OnCollisionEnter once to the behaviours of both objects.</summary>
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		internal override void Tick(float deltaTime) { transform.position += velocity * deltaTime; }
+		[NonSerialized] HashSet<Collider> touching = new HashSet<Collider>();
+
+		internal override void Tick(float deltaTime)
+		{
+			transform.position += velocity * deltaTime;
+			HashSet<Collider> now = new HashSet<Collider>();
+			foreach (BoxCollider mine in go.GetComponents<BoxCollider>())
+				foreach (GameObject other in Engine.SceneObjects())
+					if (mine.enabled && other != go && other.activeInHierarchy)
+						foreach (BoxCollider theirs in other.GetComponents<BoxCollider>())
+							if (theirs.enabled && mine.Touches(theirs) && now.Add(theirs) && !touching.Contains(theirs))
+							{
+								// The other side's body, if any, counts this contact as already sent.
+								Rigidbody body = other.GetComponent<Rigidbody>();
+								if (body != null)
+									body.touching.Add(mine);
+								foreach (Component c in go.components.ToArray())
+									Engine.Send(c, "OnCollisionEnter", new Collision { gameObject = other });
+								foreach (Component c in other.components.ToArray())
+									Engine.Send(c, "OnCollisionEnter", new Collision { gameObject = go });
+							}
+			touching = now;
+		}
 	}
 }
