@@ -122,11 +122,14 @@ public class ChartPlayTests : GameTest
 			ResetGame();
 			return Program.Play(0, offsetMs).grades;
 		}
-		Assert.Equal(new[] { 8, 0, 0, 0 }, Grades(-60));
-		Assert.Equal(new[] { 0, 8, 0, 0 }, Grades(150));
-		Assert.Equal(new[] { 0, 8, 0, 0 }, Grades(-150));
-		Assert.Equal(new[] { 0, 0, 8, 0 }, Grades(250));
-		Assert.Equal(new[] { 0, 0, 0, 8 }, Grades(300));
+		// A touch lands within a frame after its time: each offset sits just inside its window.
+		Assert.Equal(new[] { 8, 0, 0, 0 }, Grades(-75));
+		Assert.Equal(new[] { 8, 0, 0, 0 }, Grades(60));
+		Assert.Equal(new[] { 0, 8, 0, 0 }, Grades(90));
+		Assert.Equal(new[] { 0, 8, 0, 0 }, Grades(-170));
+		Assert.Equal(new[] { 0, 0, 8, 0 }, Grades(190));
+		Assert.Equal(new[] { 0, 0, 8, 0 }, Grades(260));
+		Assert.Equal(new[] { 0, 0, 0, 8 }, Grades(290));
 		// A late tap within the windows scores by grade, and hold notes add their hold on top.
 		ResetGame();
 		Program.Result good = Program.Play(0, 250);
