@@ -1,0 +1,277 @@
+using Example;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Jobs 10-12: the song book (Book_Usage2 and its parts), the results screen and the older song list.</summary>
+public class SongBookTests : GameTest
+{
+	[Fact]
+	public void SongBookShowsTheSongTurnsPagesAndStartsOnTwoTaps()
+	{
+		playerData data = SongTable();
+		Vars.tutorialUnlocked[2] = true;
+		playerData.tempSerial = 1;
+		playerData.songs[1].mHighScore = 8500;
+		playerData.songs[1].mMaxScore = 10000;
+		playerData.songs[1].mAchievement = 1;
+		Book_Usage2 book = SongBook();
+		Run(0.2f);
+		Assert.Same(data.songsClip[0], Music(book).clip);
+		Assert.True(Music(book).isPlaying);
+		Page_Info page = P(book.page01);
+		Assert.Equal(0, page.mySongSerial);
+		Assert.Equal("85.00%", page.scoreText.text);
+		Assert.True(page.clearSeal.enabled);
+		Assert.Same(achievements[0], page.achievementPic.sprite);
+		Assert.Same(songNames[0], page.songName.sprite);
+		Assert.Same(levels[playerData.songs[2].mLevel], page.diffSerial[2].sprite);
+		Assert.Same(book.ranks[2], book.rank.sprite);
+
+		// The left circle opens the high-score board; the next press closes it.
+		Click(-4.4f, -4f);
+		Assert.Equal(1, Book_Usage2.floating);
+		Assert.Equal("8500", book.highScore.text);
+		Run(0.6f);
+		Assert.Equal(-823f, book.leftFloatingBoard.localPosition.x, 2);
+		Click(0f, -3f);
+		Assert.Equal(0, Book_Usage2.floating);
+		Run(0.6f);
+
+		// A swipe to the left turns to the next song and plays its preview.
+		Swipe(3f, 0f, -3f);
+		Assert.Equal(5, playerData.tempSerial);
+		Assert.Equal(1, P(book.page02).mySongSerial);
+		Assert.Same(data.songsClip[1], Music(book).clip);
+		Assert.Contains(book.SEs[2], Engine.OneShots);
+		Run(1.1f);
+		Assert.Same(songNames[1], P(book.page02).songName.sprite);
+		Assert.Equal("0.00%", P(book.page02).scoreText.text);
+
+		// Two taps on the page start the song; a tap within the half-second lock does not count.
+		Click(0f, 2f);
+		Assert.True(P(book.page02).startLight.enabled);
+		Assert.Same(lights[1], P(book.page02).startLight.sprite);
+		Run(0.2f);
+		Click(0f, 2f);
+		Assert.Equal(1, book.getToStartPhase);
+		Run(0.5f);
+		Click(0f, 2f);
+		Assert.Equal("Loading", Application.loadedLevelName);
+		Assert.Equal(3, Loading_Manager.theSceneToLoad);
+	}
+
+	// ---- the host's part: input and the objects of the Song_List scene ----
+
+	// The pointer over world point (x, y) of the scene's camera (Scenes.MainCamera: ortho size 5 at the origin).
+	static void Mouse(float x, float y, bool held)
+	{
+		Engine.SetMouse(new Vector3((x / (5f * 16f / 9f) + 1f) * 960f, (y / 5f + 1f) * 540f, 0f), held);
+		Engine.Step(1f / 60f);
+	}
+
+	static void Click(float x, float y) { Mouse(x, y, true); Mouse(x, y, false); }
+
+	static void Swipe(float fromX, float toX, float y)
+	{
+		Mouse(fromX, y, true);
+		Mouse((fromX + toX) / 2, y, true);
+		Mouse(toX, y, false);
+	}
+
+	static SpriteRenderer SR(string name, Transform parent = null)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent, false);
+		return go.AddComponent<SpriteRenderer>();
+	}
+
+	static Text Label(string name, Transform parent = null)
+	{
+		GameObject go = new GameObject(name);
+		go.AddComponent<RectTransform>().SetParent(parent, false);
+		return go.AddComponent<Text>();
+	}
+
+	static Image Img(string name) { return Scenes.UI(name, null, 100, 100, Vector3.zero).GetComponent<Image>(); }
+	static Sprite[] S(string name, int n) { return Scenes.BlankSprites(name, n); }
+
+	static AudioClip[] Clips(string name, int n)
+	{
+		AudioClip[] clips = new AudioClip[n];
+		for (int i = 0; i < n; i++)
+			clips[i] = Scenes.BlankClip(name + i, 0.3f);
+		return clips;
+	}
+
+	/// <summary>The PlayerData object of the title scene, kept across loads, with the song table read.</summary>
+	static playerData SongTable()
+	{
+		playerData data = Scenes.PlayerData();
+		for (int i = 0; i < 100 && !playerData.songSetReady; i++)
+			Engine.Step(1f / 60f);
+		Assert.True(playerData.songSetReady);
+		return data;
+	}
+
+	// A row of three difficulty icons, each with its "myframe".
+	static diffChoices DiffRow(string name, Transform parent)
+	{
+		GameObject row = new GameObject(name);
+		row.transform.SetParent(parent, false);
+		diffChoices d = row.AddComponent<diffChoices>();
+		d.difficultyIcons = new RectTransform[3];
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject icon = Scenes.UI(name + i, row.transform, 150, 80, Vector3.zero);
+			Scenes.UI("myframe", icon.transform, 143, 80, Vector3.zero);
+			d.difficultyIcons[i] = icon.GetComponent<RectTransform>();
+		}
+		d.tempTransSPD = 0.2f;
+		d.difficultySprites = S("difficulty", 6);
+		d.pages = new diffChoices[0];
+		d.myArrows = new SpriteRenderer[0];
+		return d;
+	}
+
+	static readonly Sprite[] songNames = S("songName", 12), achievements = S("achievement", 2), levels = S("level", 11), lights = S("light", 4);
+
+	static Page_Info Page(string name, Book_Usage2 book)
+	{
+		GameObject go = new GameObject(name);
+		Page_Info p = go.AddComponent<Page_Info>();
+		p.myBook = book;
+		p.testText = Label(name + "Serial", go.transform);
+		p.scoreText = Label(name + "Score", go.transform);
+		p.startLight = SR("startLight", go.transform);
+		p.lights = lights;
+		p.songName = SR("songName", go.transform);
+		p.songNames = songNames;
+		p.clearSeal = SR("clearSeal", go.transform);
+		p.achievementPic = SR("achievement", go.transform);
+		p.achievementPics = achievements;
+		p.SongPic = SR("songPic", go.transform);
+		p.SongPics = S("songPic", 12);
+		p.normalDiffIcons = DiffRow(name + "Diff", go.transform).gameObject;
+		p.diffSerial = new[] { Img("level0"), Img("level1"), Img("level2") };
+		p.diffSerials = levels;
+		p.NMIcon = SR("NMIcon", go.transform);
+		p.NMBGP = new GameObject("NMBackdrop");
+		for (int i = 0; i < 5; i++)
+			SR("NMBackdrop" + i, p.NMBGP.transform);
+		return p;
+	}
+
+	/// <summary>The song book of the Song_List scene: the book with its two pages, the difficulty row, the quick
+	/// picker ("SongSelection") and the results screen, hidden until Book_Usage2.billing.</summary>
+	static Book_Usage2 SongBook()
+	{
+		Scenes.MainCamera();
+		GameObject go = new GameObject("Book");
+		go.AddComponent<AudioSource>();
+		Animation anim = go.AddComponent<Animation>();
+		Book_Usage2 book = go.AddComponent<Book_Usage2>();
+		book.bookAnims = new[] { new AnimationClip("openBook", 1f), new AnimationClip("pageUp", 1f), new AnimationClip("pageDown", 1f) };
+		foreach (AnimationClip c in book.bookAnims)
+			anim.AddClip(c, c.name);
+		book.bookUp = new GameObject("bookUp");
+		book.theSongs = new AudioClip[12];
+		book.SEs = Clips("bookSE", 4);
+		book.countryTags = new Transform[4];
+		for (int i = 0; i < 4; i++)
+			book.countryTags[i] = new GameObject("countryTag" + i).transform;
+		book.countryTagPos = new Vector3[4];
+		book.leftFloatingBoard = Scenes.UI("leftFloatingBoard", null, 300, 500, new Vector3(-1120f, -300f, 0f)).GetComponent<RectTransform>();
+		book.rank = Img("bookRank");
+		book.ranks = S("bookRank", 5);
+		book.highScore = Label("highScore");
+		book.page01 = Page("page01", book).gameObject;
+		book.page02 = Page("page02", book).gameObject;
+
+		diffChoices diff = DiffRow("mainDiff", null);
+		diff.gameObject.AddComponent<AudioSource>();
+		diff.SEs = Clips("diffSE", 3);
+		diff.pages = new[] { P(book.page01).normalDiffIcons.GetComponent<diffChoices>(), P(book.page02).normalDiffIcons.GetComponent<diffChoices>() };
+		diff.myArrows = new[] { SR("arrowLeft"), SR("arrowRight") };
+		diff.mypage = P(book.page01);
+		book.diffChoiceInMainCam = diff;
+
+		// The picker: a canvas of 100 units to a world unit, hidden at y 12 until a hold.
+		GameObject canvas = new GameObject("QCanvas");
+		canvas.AddComponent<RectTransform>().localScale = new Vector3(0.01f, 0.01f, 0.01f);
+		GameObject selection = Scenes.UI("SongSelection", canvas.transform, 1600, 600, new Vector3(0f, 12f, -25f));
+		selection.AddComponent<AudioSource>();
+		GameObject leader = Scenes.UI("main", selection.transform, 10, 10, Vector3.zero);
+		GameObject tag = Scenes.Prefab("songTag");
+		tag.AddComponent<Image>();
+		tag.AddComponent<tagSelfCheck>();
+		QSongSelection q = selection.AddComponent<QSongSelection>();
+		q.songTagPrefab = tag;
+		q.tagLeader = leader;
+		q.tags = S("tag", 13);
+		q.tagsInterval = 200f;
+		q.moveSPD = 40f;
+		q.scrollSPD = 1f;
+		q.songNames = songNames;
+		q.tempSongName = Img("tempSongName");
+		q.countryTags = S("countryTag", 4);
+		q.tempCountryTag = Img("tempCountryTag");
+		q.diffChoiceInMainCam = diff;
+		q.SEs = Scenes.BlankClip("tick", 0.1f);
+		book.QSongSelection = q;
+		book.billingManager = Results(false).gameObject;
+		return book;
+	}
+
+	/// <summary>The results screen: the falling sprites and texts, the rank with its particles, seals and the reward box.</summary>
+	static BillingManager Results(bool active)
+	{
+		GameObject go = new GameObject("BillingManager");
+		go.SetActive(active);
+		go.AddComponent<AudioSource>();
+		BillingManager b = go.AddComponent<BillingManager>();
+		b.fadeOutGameObjectLeader = new GameObject("sprites");
+		b.fadeOutGameObjectLeader.transform.SetParent(go.transform, false);
+		for (int i = 0; i < 12; i++)
+			SR("sprite" + i, b.fadeOutGameObjectLeader.transform);
+		b.fadeOutCanvasLeader = new GameObject("texts");
+		b.fadeOutCanvasLeader.transform.SetParent(go.transform, false);
+		b.texts = new GameObject[7];
+		for (int i = 0; i < 7; i++)
+			b.texts[i] = Label("text" + i, b.fadeOutCanvasLeader.transform).gameObject;
+		b.others = new[] { SR("board", go.transform).gameObject, SR("back", go.transform).gameObject, SR("shade", go.transform).gameObject };
+		b.billingBacks = S("billingBack", 2);
+		b.diff = SR("diff", go.transform);
+		b.diffs = S("diff", 4);
+		b.diffSerial = SR("level", go.transform);
+		b.diffSerialTenth = SR("levelTenth", go.transform);
+		b.diffSerials = S("level", 10);
+		b.rank = SR("rank", go.transform);
+		b.ranks = S("rank", 5);
+		b.rankParticles = new GameObject[3];
+		for (int i = 0; i < 3; i++)
+		{
+			b.rankParticles[i] = new GameObject("rankParticle" + i);
+			b.rankParticles[i].SetActive(false);
+		}
+		b.clearSeal = SR("clearSeal", go.transform);
+		b.newRecord = SR("newRecord", go.transform);
+		b.achievementPic = SR("achievement", go.transform);
+		b.achievementPics = S("achievement", 2);
+		b.songName = SR("songName", go.transform);
+		b.songNames = songNames;
+		b.songPic = SR("songPic", go.transform);
+		b.songPics = S("songPic", 12);
+		b.itemBox = Scenes.UI("itemBox", go.transform, 400, 300, Vector3.zero);
+		b.itemBox.SetActive(false);
+		b.tempItem = Img("item");
+		b.tempMessage = Label("itemMessage");
+		b.items = S("item", 6);
+		b.SEs = Clips("billingSE", 3);
+		return b;
+	}
+
+	static string Shown(BillingManager b, int i) { return b.texts[i].GetComponent<Text>().text; }
+	static Page_Info P(GameObject page) { return page.GetComponent<Page_Info>(); }
+	static AudioSource Music(Book_Usage2 book) { return book.GetComponent<AudioSource>(); }
+}
