@@ -1,3 +1,4 @@
+using System.Linq;
 using Example;
 using UnityEngine;
 using UnityEngine.UI;
@@ -59,6 +60,55 @@ public class SongBookTests : GameTest
 		Click(0f, 2f);
 		Assert.Equal("Loading", Application.loadedLevelName);
 		Assert.Equal(3, Loading_Manager.theSceneToLoad);
+	}
+
+	[Fact]
+	public void ResultsCountUpShowRecordRankAndRewardThenFadeBackToTheBook()
+	{
+		SongTable();
+		playerData.tempSerial = 5;
+		playerData.songs[5].mMaxScore = 10000;
+		Score.grade = new float[] { 8, 1, 1, 0 };
+		Score.combo = 9;
+		Score.score = 8500;
+		Book_Usage2.billing = true;
+		Book_Usage2 book = SongBook();
+		BillingManager results = book.billingManager.GetComponent<BillingManager>();
+		Run(0.2f);
+		Assert.True(results.gameObject.activeSelf);
+		Assert.True(Music(book).mute);
+		Assert.NotEqual("0", Shown(results, 0));
+		Assert.Equal("0", Shown(results, 5));
+
+		// A click skips to the totals; the book under the results takes no input.
+		Click(-8.7f, 0f);
+		Run(0.1f);
+		Assert.Equal(5, playerData.tempSerial);
+		Assert.Equal(new[] { "8", "1", "1", "0", "9", "8500", "85.00%" }, new[] { 0, 1, 2, 3, 4, 5, 6 }.Select(i => Shown(results, i)));
+		Assert.True(results.newRecord.enabled);
+		Assert.Equal(8500f, playerData.songs[5].mHighScore);
+		Assert.Same(results.ranks[1], results.rank.sprite);
+		Assert.True(results.rankParticles[2].activeSelf);
+		Assert.True(results.clearSeal.enabled);
+		Assert.True(Vars.songUnlocked[2]);
+		Assert.Same(results.achievementPics[0], results.achievementPic.sprite);
+		Assert.Equal(1, playerData.songs[5].mAchievement);
+		Assert.True(results.itemBox.activeSelf);
+		Assert.Same(results.items[0], results.tempItem.sprite);
+		Assert.Equal("獲得 海螺帽子！！", results.tempMessage.text);
+
+		// A click flies the reward off to the corner, then everything fades and the book takes input again.
+		Click(0f, -3f);
+		Run(1.4f);
+		Assert.Equal(590f, results.itemBox.transform.localPosition.x);
+		Assert.Equal(400f, results.itemBox.transform.localPosition.y, 0);
+		Assert.Equal(0f, results.itemBox.transform.localScale.x);
+		Run(2f);
+		Assert.False(results.gameObject.activeSelf);
+		Assert.False(Book_Usage2.billing);
+		Assert.Equal(0f, Score.score);
+		Assert.Equal(0f, Score.grade[0]);
+		Assert.False(Music(book).mute);
 	}
 
 	// ---- the host's part: input and the objects of the Song_List scene ----
