@@ -163,7 +163,7 @@ namespace UnityEngine
 	{
 		internal int index;
 		internal string sceneName;
-		public bool allowSceneActivation { get; set; }
+		public bool allowSceneActivation { get; set; } = true;
 		public float progress { get; private set; }
 		public bool isDone { get; private set; }
 
