@@ -7,10 +7,6 @@ public class Book_Usage : MonoBehaviour
     public AnimationClip openBook;
     public AnimationClip pageDown;
     AnimationClip closeBook;
-    /// <summary>
-    /// Never assigned here, so it keeps its default of zero and neither arrow area matches unless
-    /// it is set elsewhere.
-    /// </summary>
     Vector3 mousePos;
     public GameObject bookUp;
     public Material nextPage;
@@ -38,6 +34,7 @@ public class Book_Usage : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        mousePos = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, Camera.main.transform.position.z * -1));
         if (Input.GetMouseButtonDown(0))
         {
             // Right arrow: swaps the page materials and plays page_down forward from the start.

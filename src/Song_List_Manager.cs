@@ -49,6 +49,7 @@ public class Song_List_Manager : MonoBehaviour {
         // as fully transparent.
         maskColor.a -= Time.deltaTime;
         blackMask.GetComponent<SpriteRenderer>().color = maskColor;
+        checkDifficulty();
 
         if (Input.GetMouseButtonDown(0)) {
             // Clicks are ignored while the book's page or open animation runs, so nothing can be

@@ -111,6 +111,64 @@ public class SongBookTests : GameTest
 		Assert.False(Music(book).mute);
 	}
 
+	[Fact]
+	public void OlderSongListPicksTheDifficultyTurnsPagesAndStarts()
+	{
+		Song_List_Manager list = OlderSongList();
+		Book_Usage book = list.myBook.GetComponent<Book_Usage>();
+		AudioSource music = list.myBook.GetComponent<AudioSource>();
+		Assert.Same(book.theSongs[0], music.clip);
+
+		// The difficulty row: a click on the second icon slides the row and widens its bar.
+		Click(3.689f, 0.6f);
+		Assert.Equal(1, list.difficulty);
+		Run(1f);
+		Assert.True(list.blackMask.GetComponent<SpriteRenderer>().color.a <= 0f);
+		Transform normal = list.difficultyIcons[1].transform;
+		Assert.Equal(2.94f, normal.localPosition.x, 2);
+		Assert.Same(list.difficultySprites[4], normal.GetComponent<SpriteRenderer>().sprite);
+		Assert.Equal(1f, normal.FindChild("song_menu_rank").localScale.x, 2);
+
+		// The right arrow swaps the page materials and turns; the preview follows the turn.
+		Click(6.8f, -4.8f);
+		Assert.Same(book.lastPage, book.page16.GetComponent<SkinnedMeshRenderer>().material);
+		Assert.Equal("UV01", book.page16.GetComponent<SkinnedMeshRenderer>().material.name);
+		Assert.Equal("UV02", book.page17.GetComponent<SkinnedMeshRenderer>().material.name);
+		Assert.True(list.myBook.GetComponent<Animation>().IsPlaying("page_down"));
+		Assert.Equal(2, playerData.tempSerial);
+		Run(1.1f);
+		Assert.Same(book.theSongs[1], music.clip);
+		// The left arrow turns back, playing the turn backwards, to the first page's preview.
+		Click(-8.7f, -4.8f);
+		Assert.Equal(-1f, list.myBook.GetComponent<Animation>()["page_down"].speed);
+		Assert.Equal("UV02", book.page17.GetComponent<SkinnedMeshRenderer>().material.name);
+		Run(1.1f);
+		Assert.Same(book.theSongs[0], music.clip);
+		Assert.Equal(0, playerData.tempSerial);
+
+		// SongListBGM plays the loop only while its mesh shows the UV02 material.
+		AudioSource loop = GameObject.Find("bgmMesh").GetComponent<AudioSource>();
+		Assert.True(loop.isPlaying);
+		GameObject.Find("bgmMesh").GetComponent<SkinnedMeshRenderer>().sharedMaterial = book.nextPage;
+		Engine.Step(1f / 60f);
+		Assert.False(loop.isPlaying);
+
+		// Play: the sound, then the Loading scene for Game_Play a second later.
+		Click(4.8f, -3.5f);
+		Assert.Contains(book.playSE, Engine.OneShots);
+		Run(0.9f);
+		Assert.Equal("", Application.loadedLevelName);
+		Run(0.2f);
+		Assert.Equal("Loading", Application.loadedLevelName);
+		Assert.Equal(3, Loading_Manager.theSceneToLoad);
+
+		// Back: the main list.
+		AudioClip back = OlderSongList().myBook.GetComponent<Book_Usage>().backSE;
+		Click(8f, 4f);
+		Assert.Contains(back, Engine.OneShots);
+		Assert.Equal("Main_List", Application.loadedLevelName);
+	}
+
 	// ---- the host's part: input and the objects of the Song_List scene ----
 
 	// The pointer over world point (x, y) of the scene's camera (Scenes.MainCamera: ortho size 5 at the origin).
@@ -319,6 +377,50 @@ public class SongBookTests : GameTest
 		b.items = S("item", 6);
 		b.SEs = Clips("billingSE", 3);
 		return b;
+	}
+
+	/// <summary>The older Song_List scene: the fading mask, the book with its two page meshes and Book_Usage, the
+	/// difficulty row (three icons and their mirrors, each with a bar of three pieces) and a mesh with SongListBGM.</summary>
+	static Song_List_Manager OlderSongList()
+	{
+		Scenes.MainCamera();
+		Song_List_Manager list = new GameObject("Song_List_Manager").AddComponent<Song_List_Manager>();
+		list.blackMask = SR("blackMask").gameObject;
+		list.myBook = new GameObject("book");
+		list.myBook.AddComponent<AudioSource>();
+		Animation anim = list.myBook.AddComponent<Animation>();
+		anim.AddClip(new AnimationClip("page_down", 1f), "page_down");
+		anim.AddClip(new AnimationClip("open_book", 1f), "open_book");
+		Book_Usage book = list.myBook.AddComponent<Book_Usage>();
+		book.mySongListManager = list;
+		book.nextPage = new Material { name = "UV01" };
+		book.lastPage = new Material { name = "UV02" };
+		book.page16 = new GameObject("page16");
+		book.page16.AddComponent<SkinnedMeshRenderer>();
+		book.page17 = new GameObject("page17");
+		book.page17.AddComponent<SkinnedMeshRenderer>();
+		AudioClip[] se = Clips("oldBookSE", 6);
+		book.pressSE = se[0]; book.diffSE = se[1]; book.backSE = se[2]; book.playSE = se[3]; book.pageChangingSE = se[4]; book.bookOpenSE = se[5];
+		book.theSongs = new[] { Scenes.BlankClip("preview0", 10f), Scenes.BlankClip("preview1", 10f) };
+		float[] x = { 1.177f, 3.689f, 5.67f };
+		list.difficultyIcons = new GameObject[6];
+		for (int i = 0; i < 6; i++)
+		{
+			SpriteRenderer icon = SR("difficulty" + i);
+			icon.transform.localPosition = new Vector3(x[i % 3], i < 3 ? 0.6f : -2f, 0f);
+			SR("song_menu_rank_l", icon.transform).transform.localPosition = new Vector3(-0.72f, 0f, 0f);
+			SR("song_menu_rank_r", icon.transform).transform.localPosition = new Vector3(0.76f, 0f, 0f);
+			SR("song_menu_rank", icon.transform);
+			list.difficultyIcons[i] = icon.gameObject;
+		}
+		list.tempTransSPD = 5f;
+		list.difficultySprites = S("oldDifficulty", 6);
+		GameObject mesh = new GameObject("bgmMesh");
+		mesh.AddComponent<SkinnedMeshRenderer>().sharedMaterial = book.lastPage;
+		mesh.AddComponent<AudioSource>().clip = Scenes.BlankClip("bgm", 10f);
+		mesh.AddComponent<SongListBGM>();
+		Engine.Step(1f / 60f);
+		return list;
 	}
 
 	static string Shown(BillingManager b, int i) { return b.texts[i].GetComponent<Text>().text; }
