@@ -230,10 +230,11 @@ public class Button_Manager : MonoBehaviour {
             else if (openPhase == 1)
                 settingBoard.transform.position = Vector3.MoveTowards(settingBoard.transform.position, new Vector3(settingBoard.transform.position.x, 0f, settingBoard.transform.position.z), Time.deltaTime * 2f);
         }
-        else
+        else if (isSelectingEquipment != 2)
         {
             // Both else branches run each frame when neither board is open, so the blur fades at
-            // up to 6 per second. It turns off once the blur reaches 0 or below.
+            // up to 6 per second. It turns off once the blur reaches 0 or below. Neither runs while
+            // the other board is open, or it would undo that board's blur.
             if (myCameraBlur.blurSize > 0)
             {
                 myCameraBlur.blurSize -= Time.deltaTime * 3f;
@@ -263,7 +264,7 @@ public class Button_Manager : MonoBehaviour {
             else if (openPhase == 1)
                 equipmentBoard.transform.position = Vector3.MoveTowards(equipmentBoard.transform.position, new Vector3(equipmentBoard.transform.position.x, 0, equipmentBoard.transform.position.z), Time.deltaTime * 2f);
         }
-        else
+        else if (isSetting != 2)
         {
             if (myCameraBlur.blurSize > 0)
             {
