@@ -51,8 +51,8 @@ public class multiTapNote_Behavior : MonoBehaviour {
 			return;
 		}
 
+		touchCount = Input.touchCount;
 		if (Input.touchCount > 0) {
-			touchCount = Input.touchCount;
 			// Far-off sentinel so the first real touch always counts as nearer.
 			mousePos = new Vector3 (10000, 10000, 10000);
 			for (int temp = 0; temp < touchCount; temp++) {

@@ -45,8 +45,8 @@ public class slideNote_SelfCheck : MonoBehaviour {
 				} else {
 			return;
 				}
+		touchCount = Input.touchCount;
 		if (Input.touchCount > 0) {
-						touchCount = Input.touchCount;
 						mousePos = new Vector3 (10000, 10000, 10000);
 						for (int temp = 0; temp < touchCount; temp++) {
 								Vector3 tempVect = Camera.main.ScreenToWorldPoint (new Vector3 (Input.GetTouch (temp).position.x, Input.GetTouch (temp).position.y, 100));

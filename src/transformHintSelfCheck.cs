@@ -46,9 +46,6 @@ public class transformHintSelfCheck : MonoBehaviour {
         
         multiTouchCheck();
 
-        // touchCount is only refreshed while touches exist, so after every finger lifts it keeps
-        // its last value. The Began check below then fails, because no touch at touchID starts a
-        // new phase.
         if (touchCount > 0)
         {
             RectTransformUtility.ScreenPointToLocalPointInRectangle(myCanvasRectTransform, Input.GetTouch(touchID).position, Camera.main, out mousePosOnMyRect);
@@ -81,9 +78,8 @@ public class transformHintSelfCheck : MonoBehaviour {
 
     void multiTouchCheck()
     {
+        touchCount = Input.touchCount;
         if (Input.touchCount > 0){
-
-			touchCount = Input.touchCount;
 
 			// Far-away sentinel, so the first touch always counts as closer and sets touchID.
 			mousePos = new Vector3(10000, 10000, 10000);
