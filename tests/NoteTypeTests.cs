@@ -127,7 +127,7 @@ public class NoteTypeTests : GameTest
 		for (int f = 1; f <= 60; f++)
 		{
 			Frame(At(Cell(7) + Vector3.right * (f < 10 ? 1.2f : 0.6f), f == 1 ? TouchPhase.Began : TouchPhase.Moved, 0), // slides on
-				At(Cell(10), f == 30 ? TouchPhase.Began : TouchPhase.Stationary, 1), // taps it
+				At(Cell(10) + Vector3.up * (f < 30 ? 1.2f : 0f), f == 30 ? TouchPhase.Began : TouchPhase.Moved, 1), // taps it
 				At(Cell(20) + Vector3.right * 0.8f, TouchPhase.Stationary, 2), // stays 0.8 away
 				At(Cell(22), TouchPhase.Stationary, 3), // lies on it as it comes
 				At(Cell(3), TouchPhase.Stationary, 4)); // touches the first prompt of a slide long before due
@@ -140,6 +140,7 @@ public class NoteTypeTests : GameTest
 		// The others are graded 0.1 s past due, and only the one slid on to is a top grade.
 		Assert.Equal(4, Gained(before, 3));
 		Assert.Equal(1, Gained(before, 0));
+		Frames(20);
 		Assert.False(held || tapped || wide || lying);
 
 		// A stay short of the target gets the second grade only when grading comes 0.32 s past due (after a long frame).
