@@ -17,9 +17,20 @@ public class PlayScreenTests : GameTest
 		Engine.Step(1f / 60f);
 	}
 
+	static void Near(Vector3 expected, Vector3 actual)
+	{
+		Assert.True(Vector3.Distance(expected, actual) < 1e-3f, expected + " is not " + actual);
+	}
+
 	static Touch TouchAt(int finger, Vector3 world, TouchPhase phase)
 	{
 		return new Touch(finger, Camera.main.WorldToScreenPoint(world), phase);
+	}
+
+	static void Frame(params Touch[] touches)
+	{
+		Engine.SetTouches(touches);
+		Engine.Step(1f / 60f);
 	}
 
 	static GameObject Child(string name, Transform parent)
@@ -45,10 +56,9 @@ public class PlayScreenTests : GameTest
 	{
 		GameObject go = new GameObject(name);
 		Child("glow", go.transform).AddComponent<SpriteRenderer>();
-		Animator animator = go.AddComponent<Animator>();
-		animator.AddState("show", 1f);
+		go.AddComponent<Animator>().AddState("show", 1f);
 		go.SetActive(false);
-		return animator;
+		return go.GetComponent<Animator>();
 	}
 
 	static score_Line_Anim ScoreLine(Scenes.Board board)
@@ -58,8 +68,7 @@ public class PlayScreenTests : GameTest
 		pen.AddComponent<SpriteRenderer>();
 		pen.transform.localPosition = new Vector3(-1029, 0, 0);
 		score_Line_Anim s = line.AddComponent<score_Line_Anim>();
-		s.myPen = pen;
-		s.myBoardController = board.controller;
+		s.myPen = pen; s.myBoardController = board.controller;
 		s.rankD = Badge("rankD"); s.rankC = Badge("rankC"); s.rankB = Badge("rankB");
 		s.rankA = Badge("rankA"); s.rankS = Badge("rankS"); s.rankPerfect = Badge("rankPerfect");
 		return s;
@@ -95,8 +104,7 @@ public class PlayScreenTests : GameTest
 		{
 			buttons[i] = Scenes.UI("play" + i, canvas.transform, 80, 80, board.cells[i].transform.localPosition).GetComponent<Image>();
 			button_Play play = buttons[i].gameObject.AddComponent<button_Play>();
-			play.unpressed = up;
-			play.pressed = down;
+			play.unpressed = up; play.pressed = down;
 		}
 		return buttons;
 	}
@@ -113,16 +121,13 @@ public class PlayScreenTests : GameTest
 		hold.AddComponent<EffectSelfDestruct>().enabled = false;
 		hold.AddComponent<EffectCheckTouch>().myStartEffect = startBurst;
 		Touch_Performance t = new GameObject("touchPerformance").AddComponent<Touch_Performance>();
-		t.touch = tap;
-		t.hold = hold;
-		t.myCamera = Camera.main;
+		t.touch = tap; t.hold = hold; t.myCamera = Camera.main;
 		return t;
 	}
 
 	[Fact]
 	public void PauseStopsThePlayAndTheCountdownResumesItAndTheMenuRestarts()
 	{
-		Vars.noteSpeed = 1500;
 		Scenes.Board board = Program.StartPlay(0);
 		TimeOut timeOut = board.timeOut;
 		Button_Menu restart = MenuButton(board, "restart", 1, -3f);
@@ -136,6 +141,7 @@ public class PlayScreenTests : GameTest
 		Assert.Equal(1, timeOut.paused);
 		Assert.Equal(1, board.controller.paused);
 		Assert.False(song.isPlaying);
+		Assert.InRange(timeOut.myMask.color.a, 0.049f, 0.051f); // fading in at 1 a second
 		Assert.Same(timeOut.timeOutSprite[1], timeOut.myTOButton.sprite);
 		float songTime = board.controller.timeSinceSongStart;
 		note_SelfCheck note = Object.FindObjectOfType<note_SelfCheck>();
@@ -178,10 +184,7 @@ public class PlayScreenTests : GameTest
 		Run(1f);
 		Assert.Equal("Loading", Program.LoadedScene);
 		Assert.Equal(3, Loading_Manager.theSceneToLoad);
-		Assert.Equal(0f, Score.score);
-		Assert.Equal(0f, Score.grade[0]);
-		Assert.Equal(0, Score.combo);
-		Assert.Equal(0, Score.tempCombo);
+		Assert.Equal((0f, 0f, 0, 0), (Score.score, Score.grade[0], Score.combo, Score.tempCombo));
 	}
 
 	[Fact]
@@ -199,11 +202,10 @@ public class PlayScreenTests : GameTest
 		Sprite up = Scenes.BlankSprite("cellUp"), down = Scenes.BlankSprite("cellDown");
 		Image[] buttons = PlayButtons(board, up, down);
 		TouchEffects();
-		GameObject clap = new GameObject("clapSE");
-		clap.AddComponent<AudioSource>();
+		board.sounds["clap"] = new GameObject("clapSE").AddComponent<AudioSource>();
 		bypassSECtrol se = board.controller.gameObject.AddComponent<bypassSECtrol>();
-		se.mySEs = new[] { board.sounds["perfectSE"].GetComponent<BypassAudioSource>(), board.sounds["goodSE"].GetComponent<BypassAudioSource>(),
-			board.sounds["longNote"].GetComponent<BypassAudioSource>(), board.sounds["pull"].GetComponent<BypassAudioSource>(), clap.AddComponent<BypassAudioSource>() };
+		se.mySEs = System.Array.ConvertAll(new[] { "perfectSE", "goodSE", "longNote", "pull", "clap" },
+			n => board.sounds[n].GetComponent<BypassAudioSource>() ?? board.sounds[n].gameObject.AddComponent<BypassAudioSource>());
 		GameObject allPerfect = board.controller.endingAnims[0];
 		allPerfect.AddComponent<AudioSource>();
 		endingSoundEffect ending = allPerfect.AddComponent<endingSoundEffect>();
@@ -224,8 +226,7 @@ public class PlayScreenTests : GameTest
 			Assert.Same(up, buttons[7].sprite);
 			// The one trail not let go yet follows the held finger; the start burst is hidden in Game_Play.
 			GameObject holdFx = System.Array.Find(Object.FindObjectsOfType<EffectCheckTouch>(), e => !e.GetComponent<EffectSelfDestruct>().enabled).gameObject;
-			Assert.Equal(board.cells[14].transform.position.x, holdFx.transform.position.x, 3);
-			Assert.Equal(board.cells[14].transform.position.y, holdFx.transform.position.y, 3);
+			Near(board.cells[14].transform.position + new Vector3(0f, 0f, -5f), holdFx.transform.position);
 			Assert.False(holdFx.transform.GetChild(1).gameObject.activeSelf);
 			Assert.Null(GameObject.Find("tapBurst(Clone)"));
 			Assert.Equal(board.controller.timeSinceSongStart / Scenes.SongLength, progress.fillAmount, 3);
@@ -249,5 +250,273 @@ public class PlayScreenTests : GameTest
 		Assert.Equal(0, applause.phase);
 		Assert.False(applause.applauseEffect.activeSelf);
 		Assert.NotEqual(0f, fan.transform.eulerAngles.z);
+	}
+
+	[Fact]
+	public void PauseBoxCentreSquareAndCountdownWindows()
+	{
+		Scenes.Board board = Program.StartPlay(0);
+		TimeOut t = board.timeOut;
+		AudioClip pauseSE = t.GetComponent<AudioSource>().clip;
+		Click(Vector3.zero); // the centre square acts only while paused
+		Click(new Vector3(7.85f, 4.4f, 0f));
+		Click(new Vector3(8.5f, 3.75f, 0f));
+		Assert.Equal(0, t.paused);
+		Click(PauseBox);
+		Assert.Equal(1, t.paused);
+		Click(new Vector3(1.35f, 0f, 0f));
+		Assert.Equal(0f, t.resumingCountDown);
+		Click(PauseBox); // a second click in the pause box resumes too
+		Assert.InRange(t.resumingCountDown, 2.9f, 3f);
+		Run(1f);
+		float left = t.resumingCountDown;
+		Click(Vector3.zero); // neither click starts the count again
+		Click(PauseBox);
+		Assert.InRange(t.resumingCountDown, left - 0.07f, left - 0.06f);
+		Run(1f);
+		Assert.Equal("1", t.resumeCDText.text);
+		Assert.Same(t.resumeCDPics[1], t.resumeCDPic.sprite);
+		Assert.Equal(1, t.paused);
+		Run(1f);
+		Assert.Equal(0, t.paused);
+		Assert.Equal(0f, t.resumingCountDown);
+		// The pause, the countdown and the pause box during the count sound; the centre during the count does not.
+		Assert.Equal(3, Engine.OneShots.FindAll(c => c == pauseSE).Count);
+	}
+
+	[Fact]
+	public void MenuButtonsReachOnePointThreeAndTheFirstPressDecides()
+	{
+		Scenes.Board board = Program.StartPlay(0);
+		Button_Menu back = MenuButton(board, "back", 0, 3f);
+		Button_Menu restart = MenuButton(board, "restart", 1, -3f);
+		Click(PauseBox);
+		Click(new Vector3(4.35f, -2.5f, 0f));
+		Assert.DoesNotContain(back.GetComponent<AudioSource>().clip, Engine.OneShots);
+		Assert.False(Button_Menu.pressed);
+		Click(new Vector3(4.25f, -3.75f, 0f));
+		Assert.Contains(back.GetComponent<AudioSource>().clip, Engine.OneShots);
+		Assert.True(Button_Menu.pressed);
+		Click(new Vector3(-3f, -2.5f, 0f)); // sounds, but back was pressed first
+		Assert.Contains(restart.GetComponent<AudioSource>().clip, Engine.OneShots);
+		Run(1f);
+		Assert.Equal("Loading", Program.LoadedScene);
+		Assert.Equal(2, Loading_Manager.theSceneToLoad);
+		Assert.False(Button_Menu.pressed);
+	}
+
+	[Fact]
+	public void ScoreLineHoldsAtEachBadgeUntilItHasPlayed()
+	{
+		Scenes.Board board = Program.StartPlay(0); // max score 8000
+		score_Line_Anim s = ScoreLine(board);
+		Image fill = s.GetComponent<Image>();
+		SpriteRenderer pen = s.myPen.GetComponent<SpriteRenderer>();
+		Run(0.5f);
+		Score.score = 4400; // 0.55: rank D at 0.5
+		Run(1f);
+		Assert.True(s.rankD.gameObject.activeSelf);
+		Assert.False(pen.enabled);
+		float held = fill.fillAmount;
+		Assert.InRange(held, 0.5f, 0.51f);
+		Run(0.5f);
+		Assert.Equal(held, fill.fillAmount);
+		SpriteRenderer glow = s.rankD.transform.GetChild(0).GetComponent<SpriteRenderer>();
+		Assert.True(glow.enabled);
+		Run(0.6f); // the badge's 1 s animation has played
+		Assert.True(pen.enabled);
+		Assert.False(glow.enabled);
+		Assert.InRange(fill.fillAmount, 0.54f, 0.55f);
+		Run(1f);
+		Assert.InRange(s.myPen.transform.localPosition.x, -1029f + 2058 * 0.53f, -1029f + 2058 * 0.55f);
+		Score.score = 6000; // 0.75: rank C at 0.7
+		Run(1f);
+		Assert.True(s.rankC.gameObject.activeSelf);
+		Assert.False(s.rankD.gameObject.activeSelf);
+		Score.score = 8600;
+		Run(4f);
+		Assert.True(s.rankPerfect.gameObject.activeSelf);
+		Assert.False(s.rankS.gameObject.activeSelf || s.rankA.gameObject.activeSelf || s.rankB.gameObject.activeSelf);
+		Assert.Equal(1f, fill.fillAmount);
+		Assert.False(pen.enabled);
+	}
+
+	[Fact]
+	public void ApplausePhasesFollowTheComboOfflineAndTheRivalOnline()
+	{
+		Scenes.Board board = Program.StartPlay(0);
+		applauseManager a = Applause();
+		Transform hp0 = a.side[0].transform.GetChild(0), hp1 = a.side[0].transform.GetChild(1), sp0 = a.side[0].transform.GetChild(2);
+		System.Func<int> bursts = () => System.Array.FindAll(Object.FindObjectsOfType<EffectSelfDestruct>(), e => e.name == "applauseBurst(Clone)").Length;
+		Engine.Step(1f / 60f); // the play starts at combo 0
+		Score.tempCombo = 21;
+		Run(0.5f); // HP moves out towards the side's -x (6) at moveSPD 4
+		Assert.Equal(1, a.phase);
+		Assert.True(a.applauseEffect.activeSelf);
+		Assert.InRange(hp0.localPosition.x, 1.9f, 2.1f);
+		Assert.Equal(0f, hp1.localPosition.x);
+		Score.tempCombo = 51;
+		Engine.Step(1f / 60f);
+		Assert.Equal(2, a.phase);
+		Assert.Equal(1, bursts());
+		Score.tempCombo = 100;
+		Engine.Step(1f / 60f);
+		Assert.Equal(1, bursts()); // the next at 101
+		Score.tempCombo = 101;
+		Run(1f);
+		Assert.Equal(1, bursts()); // the second burst; the first has gone after its second
+		Assert.Equal(6f, hp0.localPosition.x);
+		Assert.InRange(hp1.localPosition.x, 3.9f, 4.2f);
+		Text combo = new GameObject("combo").AddComponent<Text>();
+		combo.gameObject.AddComponent<showCombo>();
+		Score.combo = 101;
+		Score.tempCombo = 0; // the combo breaks: SP takes HP's place and glides home at half speed
+		Engine.Step(1f / 60f);
+		Assert.Equal("0", combo.text); // the running combo, not the best
+		Assert.Equal(4, a.phase);
+		Assert.False(a.applauseEffect.activeSelf);
+		Assert.Equal(0f, hp0.localPosition.x);
+		Run(1f);
+		Assert.InRange(sp0.localPosition.x, 3.9f, 4.0f);
+		Score.tempCombo = 21;
+		Engine.Step(1f / 60f);
+		Score.tempCombo = 0;
+		Engine.Step(1f / 60f);
+		Assert.Equal(3, a.phase);
+
+		// Online, the rival's bar ahead of ours shows HP, behind it SP, snapped.
+		networkCanvasInfo nc = new GameObject("networkCanvas").AddComponent<networkCanvasInfo>();
+		nc.scoreText1 = new GameObject("score1").AddComponent<Text>();
+		nc.scoreText2 = new GameObject("score2").AddComponent<Text>();
+		nc.myBoardController = board.controller;
+		nc.myRivalsProgressLine = Scenes.UI("rivalLine", null, 2058, 20, Vector3.zero);
+		nc.isServer = true; nc.player2Score = 6000;
+		a.myNCInfo = nc; a.myScoreLine = ScoreLine(board);
+		new GameObject("LobbyManager");
+		Run(0.5f);
+		Assert.True(a.onlineMode);
+		Assert.Equal(2, a.phase);
+		Assert.True(a.applauseEffect.activeSelf);
+		Near(Vector3.zero, hp0.localPosition);
+		Near(new Vector3(6f, 0f, 0f), sp0.localPosition);
+		nc.player2Score = 0;
+		Score.score = 2000;
+		Run(2f);
+		Assert.Equal(1, a.phase);
+		Near(new Vector3(6f, 0f, 0f), hp0.localPosition);
+		Near(Vector3.zero, sp0.localPosition);
+	}
+
+	[Fact]
+	public void ApplauseAnimSpinsJumpsShakesAndFloats()
+	{
+		Random.InitState(7);
+		applauseAnim[] fans = new applauseAnim[4];
+		for (int i = 0; i < 4; i++)
+		{
+			fans[i] = new GameObject("fan" + i).AddComponent<applauseAnim>();
+			fans[i].animatingType = i;
+			fans[i].fakeGravity = 2f; fans[i].jumpFrequency = 1f;
+			fans[i].shakeRange = 0.2f; fans[i].shakeSPD = 5f; fans[i].floatSPD = 5f;
+		}
+		Engine.Step(1f / 60f);
+		System.Collections.Generic.HashSet<float> speeds = new System.Collections.Generic.HashSet<float>();
+		float jumpMax = 0f, jumpMin = 0f, shakeMin = 0f, shakeMax = 0f, floatMin = 0f, floatMax = 0f;
+		for (int f = 0; f < 60 * 5; f++)
+		{
+			float angle = fans[0].transform.eulerAngles.z, spd = fans[0].spinningSPD;
+			Engine.Step(1f / 60f);
+			speeds.Add(spd);
+			Assert.InRange(spd, -3f, 3f);
+			Assert.Equal(0f, ((fans[0].transform.eulerAngles.z - angle - spd) % 360f + 540f) % 360f - 180f, 3);
+			jumpMax = Mathf.Max(jumpMax, fans[1].transform.localPosition.y);
+			jumpMin = Mathf.Min(jumpMin, fans[1].transform.localPosition.y);
+			shakeMin = Mathf.Min(shakeMin, fans[2].transform.localPosition.x);
+			shakeMax = Mathf.Max(shakeMax, fans[2].transform.localPosition.x);
+			Assert.Equal(0f, fans[2].transform.localPosition.y);
+			floatMin = Mathf.Min(floatMin, fans[3].transform.localPosition.y);
+			floatMax = Mathf.Max(floatMax, fans[3].transform.localPosition.y);
+		}
+		Assert.InRange(speeds.Count, 3, 4); // a new speed every 2 s
+		Assert.InRange(jumpMax, 0.005f, 0.02f);
+		Assert.InRange(jumpMin, -0.002f, 0f); // lands about where it started
+		Assert.InRange(shakeMin, -0.2f, -0.1f);
+		Assert.InRange(shakeMax, 0.1f, 0.2f);
+		float range = fans[3].floatingRange;
+		Assert.InRange(floatMax, range * 2 / 3, range);
+		Assert.InRange(floatMin, -range, -range * 2 / 3);
+		Assert.True(fans[3].shake);
+	}
+
+	[Fact]
+	public void PlayButtonFollowsTheNearestTouchAndHoldsWhilePaused()
+	{
+		Scenes.Board board = Program.StartPlay(0);
+		Sprite up = Scenes.BlankSprite("up"), down = Scenes.BlankSprite("down");
+		Image b = PlayButtons(board, up, down)[0];
+		Vector3 at = b.transform.position;
+		Frame();
+		Frame(TouchAt(0, at, TouchPhase.Began));
+		Assert.Same(up, b.sprite); // not on the frame the finger lands
+		Frame(TouchAt(0, at + new Vector3(0.9f, 0f, 0f), TouchPhase.Stationary));
+		Assert.Same(down, b.sprite);
+		Frame(TouchAt(0, at + new Vector3(1.1f, 0f, 0f), TouchPhase.Moved));
+		Assert.Same(up, b.sprite);
+		Frame(TouchAt(1, at + new Vector3(3f, 0f, 0f), TouchPhase.Ended), TouchAt(0, at, TouchPhase.Moved));
+		Assert.Same(down, b.sprite);
+		Frame(TouchAt(0, at, TouchPhase.Ended));
+		Assert.Same(up, b.sprite);
+		Frame(TouchAt(0, at, TouchPhase.Stationary));
+		Click(PauseBox);
+		Run(0.5f);
+		Assert.Same(down, b.sprite);
+		Click(PauseBox);
+		Run(3f);
+		Assert.Same(up, b.sprite);
+	}
+
+	[Fact]
+	public void TouchEffectsOutsideThePlayAndTheirSelfDestruct()
+	{
+		Scenes.MainCamera();
+		TouchEffects();
+		Frame(TouchAt(3, new Vector3(1f, 1f, 0f), TouchPhase.Began));
+		GameObject tap = GameObject.Find("tapBurst(Clone)"), hold = GameObject.Find("holdFx(Clone)");
+		Near(new Vector3(1f, 1f, -5f), tap.transform.position);
+		Frame(TouchAt(3, new Vector3(2f, 0f, 0f), TouchPhase.Moved));
+		Near(new Vector3(2f, 0f, -5f), hold.transform.position);
+		Assert.True(hold.transform.GetChild(1).gameObject.activeSelf); // the start burst shows outside Game_Play
+		Frame(TouchAt(3, new Vector3(2f, 0f, 0f), TouchPhase.Ended));
+		Assert.Equal(0f, hold.GetComponent<ParticleSystem>().startLifetime);
+		Assert.Equal(0f, hold.transform.GetChild(0).GetComponent<ParticleSystem>().startLifetime);
+		Assert.True(hold.GetComponent<EffectSelfDestruct>().enabled);
+		Run(1.1f);
+		Assert.False(tap);
+		Assert.False(hold);
+
+		// With no touches, a click bursts without a trail; a trail left without touches lets go.
+		Click(new Vector3(-2f, 1f, 0f));
+		Near(new Vector3(-2f, 1f, -5f), GameObject.Find("tapBurst(Clone)").transform.position);
+		Assert.Null(GameObject.Find("holdFx(Clone)"));
+		Frame(TouchAt(4, Vector3.zero, TouchPhase.Began));
+		hold = GameObject.Find("holdFx(Clone)");
+		Engine.Step(1f / 60f);
+		Assert.True(hold.GetComponent<EffectSelfDestruct>().enabled);
+		Assert.Equal(0f, hold.GetComponent<ParticleSystem>().startLifetime);
+		Run(1.1f);
+		Assert.False(hold);
+
+		// A holding effect follows the last touch within 5 units, and goes a second after the touches end.
+		GameObject follow = new GameObject("holding");
+		follow.AddComponent<ParticleSystem>();
+		follow.AddComponent<EffectSelfDestruct>().forHolding = true;
+		follow.transform.position = new Vector3(0f, 0f, -5f);
+		Frame(TouchAt(0, new Vector3(1f, 0f, 0f), TouchPhase.Began), TouchAt(1, new Vector3(2f, 1f, 0f), TouchPhase.Began), TouchAt(2, new Vector3(8f, 0f, 0f), TouchPhase.Began));
+		Near(new Vector3(2f, 1f, -5f), follow.transform.position);
+		Run(0.9f);
+		Assert.True(follow);
+		Assert.Equal(0f, follow.GetComponent<ParticleSystem>().startLifetime);
+		Run(0.2f);
+		Assert.False(follow);
 	}
 }
