@@ -124,7 +124,8 @@ namespace Example
 		public static Board GamePlay()
 		{
 			Board board = new Board();
-			MainCamera();
+			// The notes read touches 100 units in front of the camera, on the board's plane.
+			MainCamera().transform.position = new Vector3(0, 0, -100);
 			GameObject[] grade = Effects("grade");
 			GameObject[] gradeAside = Effects("gradeAside");
 

@@ -12,12 +12,10 @@ public class NoteTypeTests : GameTest
 	const float Dt = 1f / 60f;
 	static Scenes.Board board;
 
-	// Game_Play for serial 9, the normal chart that holds every note type. The scripts read touches at depth
-	// 100 (ScreenToWorldPoint(..., 100)), the plane distance of the play canvas, so the board goes there.
+	// Game_Play for serial 9, the normal chart that holds every note type.
 	static void Play(bool chart = true)
 	{
 		board = Program.StartPlay(9);
-		board.canvas.transform.position = new Vector3(0, 0, 90);
 		board.controller.enabled = chart;
 	}
 

@@ -92,12 +92,11 @@ public class PlayScreenTests : GameTest
 		return a;
 	}
 
-	// The cells' pressed look: a camera canvas at plane distance 100 (z 90), a button over each cell.
+	// The cells' pressed look: a canvas on the board's plane, a button over each cell.
 	static Image[] PlayButtons(Scenes.Board board, Sprite up, Sprite down)
 	{
 		GameObject canvas = new GameObject("buttonCanvas");
 		canvas.AddComponent<RectTransform>();
-		canvas.transform.position = new Vector3(0f, 0f, 90f);
 		canvas.transform.localScale = board.canvas.transform.localScale;
 		Image[] buttons = new Image[24];
 		for (int i = 0; i < 24; i++)
@@ -226,7 +225,8 @@ public class PlayScreenTests : GameTest
 			Assert.Same(up, buttons[7].sprite);
 			// The one trail not let go yet follows the held finger; the start burst is hidden in Game_Play.
 			GameObject holdFx = System.Array.Find(Object.FindObjectsOfType<EffectCheckTouch>(), e => !e.GetComponent<EffectSelfDestruct>().enabled).gameObject;
-			Near(board.cells[14].transform.position + new Vector3(0f, 0f, -5f), holdFx.transform.position);
+			Vector3 cell = board.cells[14].transform.position;
+			Near(new Vector3(cell.x, cell.y, Camera.main.transform.position.z + 5f), holdFx.transform.position);
 			Assert.False(holdFx.transform.GetChild(1).gameObject.activeSelf);
 			Assert.Null(GameObject.Find("tapBurst(Clone)"));
 			Assert.Equal(board.controller.timeSinceSongStart / Scenes.SongLength, progress.fillAmount, 3);
