@@ -93,7 +93,6 @@ namespace Example
 			readonly float offset;
 			readonly Dictionary<note_SelfCheck, int> fingers = new Dictionary<note_SelfCheck, int>();
 			readonly HashSet<note_SelfCheck> done = new HashSet<note_SelfCheck>();
-			int nextFinger;
 
 			public Player(float offsetSeconds) { offset = offsetSeconds; }
 
@@ -112,7 +111,8 @@ namespace Example
 					Vector2 at = Camera.main.WorldToScreenPoint(note.transform.position);
 					if (!fingers.TryGetValue(note, out int finger))
 					{
-						finger = nextFinger++;
+						// As on a device, a new finger takes the lowest id not held down.
+						for (finger = 0; fingers.ContainsValue(finger); finger++) { }
 						fingers[note] = finger;
 						touches.Add(new UnityEngine.Touch(finger, at, TouchPhase.Began));
 						continue;
@@ -121,7 +121,10 @@ namespace Example
 					bool last = note.timeCnt + 1f / 60f >= holdEnd;
 					touches.Add(new UnityEngine.Touch(finger, at, last ? TouchPhase.Ended : TouchPhase.Stationary));
 					if (last)
+					{
 						done.Add(note);
+						fingers.Remove(note);
+					}
 				}
 				Engine.SetTouches(touches.ToArray());
 			}

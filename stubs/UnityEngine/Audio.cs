@@ -49,11 +49,6 @@ namespace UnityEngine
 				paused = true;
 			playing = false;
 		}
-		public void UnPause()
-		{
-			if (paused)
-				Play();
-		}
 		public void Stop()
 		{
 			playing = false;

@@ -335,7 +335,6 @@ namespace UnityEngine
 
 		internal static void Invoke(MonoBehaviour owner, string name, float delay) { invokes.Add(Tuple.Create(owner, name, Time.time + delay)); }
 		internal static void CancelInvoke(MonoBehaviour owner, string name) { invokes.RemoveAll(i => i.Item1 == (object)owner && (name == null || i.Item2 == name)); }
-		internal static bool IsInvoking(MonoBehaviour owner, string name) { return invokes.Any(i => i.Item1 == (object)owner && i.Item2 == name); }
 
 		static void RunInvokes()
 		{

@@ -15,11 +15,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)]
 	public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 
-	[AttributeUsage(AttributeTargets.Field)]
-	public class HideInInspector : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 
 	public class Object
 	{
@@ -137,8 +132,6 @@ namespace UnityEngine
 				Engine.ActivationChanged(transform, now);
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
-
 		internal void Attach(Component c)
 		{
 			c.go = this;
@@ -188,8 +181,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public void SendMessage(string methodName) { foreach (Component c in components.ToArray()) Engine.Send(c, methodName); }
-
 		public static GameObject Find(string name)
 		{
 			foreach (GameObject go in Engine.SceneObjects())
@@ -219,14 +210,6 @@ namespace UnityEngine
 					return go;
 			return null;
 		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> list = new List<GameObject>();
-			foreach (GameObject go in Engine.SceneObjects())
-				if (go.activeInHierarchy && go.tag == tag)
-					list.Add(go);
-			return list.ToArray();
-		}
 	}
 
 	public class Component : Object
@@ -240,9 +223,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-		public bool CompareTag(string t) { return go.tag == t; }
-		public void SendMessage(string methodName) { go.SendMessage(methodName); }
 		// Not engine API: the engine's own per-frame work for a built-in component (audio, animation, physics).
 		internal virtual void Tick(float deltaTime) { }
 	}
@@ -262,7 +242,6 @@ namespace UnityEngine
 					Engine.EnabledChanged(this, value);
 			}
 		}
-		public bool isActiveAndEnabled { get { return enabledFlag && go.activeInHierarchy; } }
 	}
 
 	public class Coroutine
@@ -299,21 +278,13 @@ namespace UnityEngine
 		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.routine == routine); }
 		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.methodName == methodName); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 
 		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public static class Debug
 	{
 		public static bool enabled = false;
 		public static void Log(object message) { if (enabled) Console.WriteLine(message); }
-		public static void LogWarning(object message) { Log(message); }
-		public static void LogError(object message) { Log(message); }
 	}
 }

@@ -1,12 +1,9 @@
-// Stand-in for the Unity engine's renderers and assets: Sprite, Texture2D, Material, SpriteRenderer,
+// Stand-in for the Unity engine's renderers and assets: Sprite, Material, SpriteRenderer,
 // SkinnedMeshRenderer, TextMesh, ParticleSystem. They hold the state that the scripts set; nothing is drawn.
 using System;
 
 namespace UnityEngine
 {
-	public class Texture : Object { }
-	public class Texture2D : Texture { }
-
 	public class Sprite : Object
 	{
 		public static Sprite Create(string name) { return new Sprite { name = name }; }
@@ -15,9 +12,8 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Color color = Color.white;
-		public Texture mainTexture;
 		public Material() { }
-		public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; }
+		public Material(Material source) { name = source.name; color = source.color; }
 	}
 
 	public class Renderer : Component
@@ -49,7 +45,6 @@ namespace UnityEngine
 	}
 
 	public class SkinnedMeshRenderer : Renderer { }
-	public class MeshRenderer : Renderer { }
 
 	public class TextMesh : Component
 	{

@@ -199,10 +199,7 @@ namespace UnityEngine
 			this.url = url;
 			string path = url.StartsWith("file://") ? url.Substring(7) : url;
 			text = File.Exists(path) ? File.ReadAllText(path) : "";
-			error = File.Exists(path) ? null : "not found: " + path;
 		}
-		public string error { get; private set; }
-		public bool isDone { get { return true; } }
 	}
 
 	public class TextAsset : Object

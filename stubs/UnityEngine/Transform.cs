@@ -102,8 +102,6 @@ namespace UnityEngine
 				rotation = q * rotation;
 		}
 		public void Rotate(Vector3 axis, float angle) { localRot = localRot * Quaternion.AngleAxis(angle, axis); }
-		public void Translate(Vector3 translation) { position += rotation * translation; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 
 		public new T GetComponentInChildren<T>()
 		{
@@ -134,7 +132,6 @@ namespace UnityEngine
 		public Vector2 sizeDelta { get { return size; } set { size = value; } }
 		public Vector2 pivot { get { return pivotPoint; } set { pivotPoint = value; } }
 		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
-		public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
 		public Rect rect { get { return new Rect(-pivotPoint.x * size.x, -pivotPoint.y * size.y, size.x, size.y); } }
 		public Vector2 offsetMin
 		{
