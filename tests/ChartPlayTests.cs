@@ -137,17 +137,24 @@ public class ChartPlayTests : GameTest
 		Assert.Equal(8, good.maxCombo);
 	}
 
+	// Waits for the first note of that name and touches it as it falls due (noteSpeed 650 ms after it spawns).
+	static GameObject TouchAtDue(string name)
+	{
+		RunUntil(() => GameObject.Find(name));
+		GameObject note = GameObject.Find(name);
+		note_SelfCheck check = note.GetComponent<note_SelfCheck>();
+		while (check.timeCnt < 0.64f)
+			Engine.Step(1f / 60f);
+		Engine.SetTouches(new UnityEngine.Touch(0, Camera.main.WorldToScreenPoint(note.transform.position), TouchPhase.Began));
+		Engine.Step(1f / 60f);
+		return note;
+	}
+
 	[Fact]
 	public void TapScoresPlaysItsSoundAndAMissBreaksTheCombo()
 	{
 		Scenes.Board board = Program.StartPlay(0);
-		RunUntil(() => GameObject.Find("note01(Clone)"));
-		GameObject first = GameObject.Find("note01(Clone)");
-		note_SelfCheck check = first.GetComponent<note_SelfCheck>();
-		while (check.timeCnt < 0.64f)
-			Engine.Step(1f / 60f);
-		Engine.SetTouches(new UnityEngine.Touch(0, Camera.main.WorldToScreenPoint(first.transform.position), TouchPhase.Began));
-		Engine.Step(1f / 60f);
+		note_SelfCheck check = TouchAtDue("note01(Clone)").GetComponent<note_SelfCheck>();
 		Assert.Equal(1f, Score.grade[0]);
 		Assert.Equal(1000f, Score.score);
 		Assert.Equal(1, Score.tempCombo);
@@ -169,16 +176,10 @@ public class ChartPlayTests : GameTest
 	public void HoldAddsUpToThreeHundredWhileTouchedAndDrainsItsPrompt()
 	{
 		Scenes.Board board = Program.StartPlay(0);
-		RunUntil(() => GameObject.Find("note02(Clone)"));
-		GameObject hold = GameObject.Find("note02(Clone)");
-		note_SelfCheck check = hold.GetComponent<note_SelfCheck>();
+		GameObject hold = TouchAtDue("note02(Clone)");
 		NoteBehavior behavior = hold.GetComponent<NoteBehavior>();
 		Assert.Equal(1f, behavior.holdMaxTime);
 		Vector2 at = Camera.main.WorldToScreenPoint(hold.transform.position);
-		while (check.timeCnt < 0.64f)
-			Engine.Step(1f / 60f);
-		Engine.SetTouches(new UnityEngine.Touch(0, at, TouchPhase.Began));
-		Engine.Step(1f / 60f);
 		Assert.Equal(1000f, Score.score);
 		float fill = 1f;
 		for (int i = 0; i < 30; i++)
