@@ -1,8 +1,5 @@
-// Stand-in for UnityEngine.SceneManagement: the scripts only import the namespace.
+// Stand-in for UnityEngine.SceneManagement: the scripts only import the namespace, so it holds one empty type.
 namespace UnityEngine.SceneManagement
 {
-	public static class SceneManager
-	{
-		public static void LoadScene(string sceneName) { Application.LoadLevel(sceneName); }
-	}
+	public static class SceneManager { }
 }
