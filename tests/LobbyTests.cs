@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using Example;
 using UnityEngine;
+using UnityEngine.Networking;
 using UnityEngine.UI;
 using UnityStandardAssets.Network;
 using Xunit;
@@ -25,9 +26,10 @@ public class LobbyTests : GameTest
 		return info;
 	}
 
-	static myNetworkInfo Player(bool server, bool local)
+	// A player object of the match, as the network would spawn it on this side.
+	static T Player<T>(bool server, bool local) where T : NetworkBehaviour
 	{
-		myNetworkInfo p = new GameObject("Player").AddComponent<myNetworkInfo>();
+		T p = new GameObject("Player").AddComponent<T>();
 		p.isServer = server;
 		p.isLocalPlayer = local;
 		return p;
@@ -40,7 +42,7 @@ public class LobbyTests : GameTest
 	{
 		Scenes.Board board = Program.StartPlay(9);
 		networkCanvasInfo nc = ScoreCanvas(board.controller, true);
-		Player(true, true);
+		Player<myNetworkInfo>(true, true);
 		Score.score = 2000f;
 		Run(0.2f);
 		float max = board.controller.song.mMaxScore;
@@ -59,8 +61,8 @@ public class LobbyTests : GameTest
 	{
 		Scenes.Board board = Program.StartPlay(9);
 		networkCanvasInfo nc = ScoreCanvas(board.controller, false);
-		Player(false, true);
-		Player(false, false); // the host's player object as the client sees it: writes nothing
+		Player<myNetworkInfo>(false, true);
+		Player<myNetworkInfo>(false, false); // the host's player object as the client sees it: writes nothing
 		Score.score = 700f;
 		nc.player1Score = 5000f; // the host's score, as synced
 		Run(0.5f);
@@ -143,14 +145,6 @@ public class LobbyTests : GameTest
 		return l;
 	}
 
-	static myAvatarInfo AvatarPlayer(bool server, bool local)
-	{
-		myAvatarInfo p = new GameObject("Player").AddComponent<myAvatarInfo>();
-		p.isServer = server;
-		p.isLocalPlayer = local;
-		return p;
-	}
-
 	[Fact]
 	public void LobbyOnPlayerTwosSideSendsMyOutfitAndShowsTheHostsOnceThereIsAPlayerOne()
 	{
@@ -159,7 +153,7 @@ public class LobbyTests : GameTest
 		playerData.tempSerial = 3 * 4 + 1;
 		Lobby l = BuildLobby(1);
 		l.menu.mysongSerial = 5;
-		AvatarPlayer(false, true);
+		Player<myAvatarInfo>(false, true);
 		CheckEquipmentInfo eq = l.avatars;
 		eq.player1CapSerial = 3; // the host's outfit and name, as synced
 		eq.player1ClothSerial = 0;
@@ -203,8 +197,8 @@ public class LobbyTests : GameTest
 		Vars.clothSerial = 3;
 		Lobby l = BuildLobby(3);
 		CheckEquipmentInfo eq = l.avatars;
-		AvatarPlayer(true, true);
-		myAvatarInfo client = AvatarPlayer(true, false);
+		Player<myAvatarInfo>(true, true);
+		myAvatarInfo client = Player<myAvatarInfo>(true, false);
 		new GameObject("Player1");
 		Run(0.2f);
 		Deliver(client, 1, 0, "Guest");

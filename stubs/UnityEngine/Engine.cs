@@ -35,7 +35,7 @@ namespace UnityEngine
 		internal static Touch[] touches = new Touch[0];
 		internal static HashSet<KeyCode> keysNow = new HashSet<KeyCode>(), keysLast = new HashSet<KeyCode>();
 
-		/// <summary>Sets the pointer and whether each listed mouse button is held, from the next frame on.</summary>
+		/// <summary>Sets the pointer and whether the left button is held, from the next frame on.</summary>
 		public static void SetMouse(Vector3 position, bool leftButton)
 		{
 			mousePosition = position;
@@ -167,7 +167,7 @@ namespace UnityEngine
 				Errors.Add(e.InnerException);
 				return null;
 			}
-			if (result is IEnumerator routine && (name == "Start"))
+			if (result is IEnumerator routine && name == "Start")
 				StartCoroutine((MonoBehaviour)c, routine, null);
 			return result;
 		}
