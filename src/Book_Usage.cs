@@ -91,13 +91,13 @@ public class Book_Usage : MonoBehaviour
             }
 
             // The preview starts one second later, after the page turn; the serial is reset to 0
-            // for the UV02 page, or to 1 plus the difficulty otherwise.
+            // for the UV02 page, or to 4 (song 1) plus the difficulty otherwise.
             if (tempPage)
             {
                 Invoke("playMusic", 1);
                 if (tempPage.name != "UV02")
                 {
-                    playerData.tempSerial = 1;
+                    playerData.tempSerial = 4;
 
                     playerData.tempSerial += mySongListManager.difficulty;
                 }

@@ -279,6 +279,8 @@ public class Book_Usage2 : MonoBehaviour {
 
 			floating = 0;
 
+			return;
+
 		}
 
 

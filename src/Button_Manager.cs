@@ -175,7 +175,7 @@ public class Button_Manager : MonoBehaviour {
                 return;
             // The board opens with blurSize 0 and is ramped up below. That gives a fade-in rather
             // than a pop.
-            if (Vector3.Distance(mousePos, inkBottlePos) < 1.3f && isSetting < 2)
+            if (Vector3.Distance(mousePos, inkBottlePos) < 1.3f && isSetting == 1)
             {
                 listOpened = true;
                 if (isSetting == 1)
@@ -185,7 +185,7 @@ public class Button_Manager : MonoBehaviour {
                 myCameraBlur.blurSize = 0;
                 myCameraBlur.blurIterations = 1;
             }
-            else if (Vector3.Distance(mousePos, birdPos) < 2f && isSelectingEquipment < 2)
+            else if (Vector3.Distance(mousePos, birdPos) < 2f && isSelectingEquipment == 1)
             {
                 listOpened = true;
                 if (isSelectingEquipment == 1)

@@ -145,7 +145,7 @@ public class QSongSelection : MonoBehaviour {
 
 		// After this loop, maxSerial is one past the highest unlocked song, not the count of
 		// unlocked songs.
-		for (int j = 0; j < 12; j++) {
+		for (int j = 0; j < 9; j++) {
 
 			if (Vars.songUnlocked [j] == true) {
 

@@ -46,5 +46,7 @@ public class Temp : MonoBehaviour {
 	}
 
 	void loadSongList() {
+		Application.LoadLevel("Loading");
+		Loading_Manager.theSceneToLoad = 2;
 	}
 }

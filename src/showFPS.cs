@@ -14,6 +14,6 @@ public class showFPS : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-
+        GetComponent<Text>().text = (1f / Time.deltaTime).ToString("F0");
     }
 }

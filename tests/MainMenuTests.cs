@@ -299,6 +299,12 @@ public class MainMenuTests : GameTest
 		Pointer(s.cam, 3, 1.3f, false);
 		Assert.Equal(0, s.menu.isSetting);
 		Assert.False(s.menu.listOpened);
+		// Pressed beside the bottle or the bird and released on it: nothing opens and the menu still answers.
+		Pointer(s.cam, 7.7f, 2.7f, true);
+		Pointer(s.cam, 7.7f, 2.3f, false);
+		Pointer(s.cam, -8.5f, -0.7f, true);
+		Pointer(s.cam, -8.5f, -1.3f, false);
+		Assert.False(s.menu.listOpened);
 
 		OpenBoard(s, -8.5f, -2.8f);
 		Assert.Equal(2, s.menu.isSelectingEquipment);

@@ -112,7 +112,7 @@ public class SongBookTests : GameTest
 		Click(6.8f, -4.8f);
 		Assert.Equal(("UV01", "UV02"), (book.page16.GetComponent<SkinnedMeshRenderer>().material.name, book.page17.GetComponent<SkinnedMeshRenderer>().material.name));
 		Assert.True(list.myBook.GetComponent<Animation>().IsPlaying("page_down"));
-		Assert.Equal(2, playerData.tempSerial);
+		Assert.Equal(5, playerData.tempSerial);
 		Run(1.1f);
 		Assert.Same(book.theSongs[1], music.clip);
 		// The left arrow turns back, playing the turn backwards, to the first page's preview.
@@ -196,6 +196,8 @@ public class SongBookTests : GameTest
 		Run(1f);
 		Assert.InRange(oldBook.transform.position.x, -350f, -347.3f);
 		Assert.InRange(temp.blackMask.GetComponent<SpriteRenderer>().color.a, 0.9f, 1.1f);
+		Run(1f);
+		Assert.Equal(("Loading", 2), (Application.loadedLevelName, Loading_Manager.theSceneToLoad));
 	}
 
 	[Fact]
@@ -240,6 +242,7 @@ public class SongBookTests : GameTest
 	{
 		playerData data = SongTable();
 		playerData.tempSerial = 5;
+		Vars.songUnlocked[8] = Vars.songUnlocked[9] = true;
 		Book_Usage2 book = SongBook();
 		QSongSelection picker = book.QSongSelection;
 		Run(0.1f);
@@ -266,6 +269,19 @@ public class SongBookTests : GameTest
 		Assert.Equal((0, true), (Book_Usage2.floating, book.diffChoiceInMainCam.enabled));
 		Run(1f);
 		Assert.True(picker.transform.localPosition.y > 10f);
+
+		// Released on the book's own song, the picker takes the release: not the right arrow under it.
+		Mouse(6.5f, -3f, true);
+		Run(0.7f);
+		Mouse(6.5f, -3f, false);
+		Assert.Equal((1, 0), (playerData.tempSerial, Book_Usage2.floating));
+		// Dragged across the screen the strip stops at the table's last song, 8, though song 9 is unlocked.
+		Mouse(8.8f, -3f, true);
+		Run(1.2f);
+		for (int i = 1; i <= 8; i++)
+			Mouse(8.8f - 2.2f * i, -3f, true);
+		Mouse(-8.8f, -3f, false);
+		Assert.Equal((33, 8), (playerData.tempSerial, P(book.page02).mySongSerial));
 	}
 
 	[Fact]

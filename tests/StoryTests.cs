@@ -461,6 +461,7 @@ public class StoryTests : GameTest
 		t.music.AddComponent<BGM_Ctrl>();
 		t.music.AddComponent<CheckTheScene>();
 		t.fps = new GameObject("FPS");
+		t.fps.AddComponent<Text>();
 		t.fps.AddComponent<showFPS>();
 		GameObject go = new GameObject("LoadScene");
 		go.AddComponent<AudioSource>().clip = Scenes.BlankClip("click", 0.5f);
@@ -508,6 +509,7 @@ public class StoryTests : GameTest
 		Engine.Step(1f / 60f);
 		Assert.False(t.music);
 		Assert.True(t.fps);
+		Assert.Equal("60", t.fps.GetComponent<Text>().text);
 	}
 
 	[Fact]
