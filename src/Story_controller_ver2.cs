@@ -417,12 +417,13 @@ public class Story_controller_ver2 : MonoBehaviour {
     /// </summary>
     public IEnumerator SortChara(List<chara> cList, int place)
     {
+        if (cList.Count == 0)
+            yield break;
         float pos = 460;
         Debug.Log(cList[0].CObj.GetComponent<RectTransform>().localPosition.x);
         if (place == 1)
         {
 
-            // cList[0] is read without checking that the list has any entries.
             while (cList[0].CObj.GetComponent<RectTransform>().localPosition.x <= -pos)
             {
                 foreach (chara c in cList)
@@ -458,7 +459,13 @@ public class Story_controller_ver2 : MonoBehaviour {
     {
         if (sType != scriptType.Title)
         {
+            IsPlaying = false;
             currentAction = 0;
+            dialogTextCount = 0;
+            storyTextCount = 0;
+            lerpTime = 0;
+            BGChange = false;
+            StopCoroutine(co);
             EventCount++;
             if (EventCount < SC.Chapter[currentChapter].sections[currentSection].transform.childCount)
             {

@@ -219,7 +219,8 @@ public class StoryTests : GameTest
 		GameObject section = new GameObject("Section");
 		AddDialog(section,
 			Lines(new[] { Who("Ann", Fade.In, Side.Left), Who("Bob", Fade.In, Side.Left), Who("Cy", Fade.In, Side.Right) }, "Hi"),
-			Lines(new[] { Who("Cy", Fade.Stay, Side.Right, DialogInfo.Act.Shake), Who("Ann", Fade.Out, Side.Left) }, "Go"));
+			Lines(new[] { Who("Cy", Fade.Stay, Side.Right, DialogInfo.Act.Shake), Who("Ann", Fade.Out, Side.Left) }, "Go"),
+			Lines(new[] { Who("Bob", Fade.Out, Side.Left), Who("Cy", Fade.Out, Side.Right) }, "Bye"));
 		Story s = BuildStory(section);
 		DialogInfo.DialogEvent[] ev = s.ctrl.SC.Chapter[0].sections[0].GetComponentInChildren<DialogInfo>().dialogEvent.ToArray();
 		Until(() => s.ctrl.dialogGroup.activeSelf);
@@ -251,26 +252,44 @@ public class StoryTests : GameTest
 		Run(1.2f);
 		Assert.False(ann);
 		Assert.Equal(-457.5f, bob.transform.localPosition.x, 3);
+		// the last one on each side leaves with nothing left to slide
+		Tap(Vector3.zero);
+		Run(1.2f);
+		Assert.Equal(0, group.childCount);
+		Assert.Equal("Bye", s.ctrl.DialogText.text);
 	}
 
 	[Fact]
 	public void SkipToNextEventWaitsOutTheTitleThenFadesToTheNextEventOrOut()
 	{
 		GameObject section = new GameObject("Section");
-		AddStory(section, 5f, "A");
-		DialogInfo di = AddDialog(section, Lines(new[] { Who("Ann", Fade.Stay, Side.Left) }, "Hi"));
+		AddDialog(section, Lines(new[] { Who("Ann", Fade.Stay, Side.Left) }, "Hi", "It is a long way home", "Bye"));
+		DialogInfo di = AddDialog(section, Lines(new[] { Who("Bob", Fade.Stay, Side.Right) }, "Yo"));
+		AddStory(section, 2f, "A", "B");
+		AddStory(section, 5f, "C").storyEvent[0].BGPosition = new Vector3(3, 0, 0);
 		Story s = BuildStory(section);
 
 		Run(1f);
 		s.ctrl.SkipToNextEvent();
 		Assert.True(InState(s.mask, "Clear"));
 		Assert.InRange(Until(() => s.ctrl.storyGroup.activeSelf), 2.7f, 2.85f);
-		Run(0.5f);
+		// skipped from the second line as it types: the next event plays from its start, the old line stops
+		Run(0.3f);
+		Tap(Vector3.zero);
+		Run(0.2f);
 		s.ctrl.SkipToNextEvent();
 		Assert.True(InState(s.mask, "FadeOutAndIn"));
 		Assert.InRange(Until(() => s.ctrl.DialogBG.sprite == di.usingBG), 0.75f, 0.8f);
-		Run(0.1f);
-		Assert.True(s.ctrl.dialogGroup.activeSelf);
+		Run(0.5f);
+		Assert.Equal("Yo", s.ctrl.DialogText.text);
+		// skipped from the middle of a pan: the next pan too
+		Tap(Vector3.zero);
+		Run(1.2f);
+		Assert.Equal("B", s.ctrl.storyText.text);
+		s.ctrl.SkipToNextEvent();
+		Until(() => s.ctrl.storyText.text == "C");
+		Assert.InRange(s.ctrl.BGPivot.localScale.x, 1f, 1.01f);
+		Assert.Equal(new Vector3(3, 0, 0), s.ctrl.BGPos.position);
 		s.ctrl.SkipToNextEvent();
 		Assert.True(InState(s.mask, "FadeOut"));
 		Assert.InRange(Until(() => Application.loadedLevelName == "Loading"), 0.95f, 1.05f);
