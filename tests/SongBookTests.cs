@@ -110,7 +110,7 @@ public class SongBookTests : GameTest
 
 		// The right arrow swaps the page materials and turns; the preview follows the turn.
 		Click(6.8f, -4.8f);
-		Assert.Equal(("UV01", "UV02"), (book.page16.GetComponent<SkinnedMeshRenderer>().material.name, book.page17.GetComponent<SkinnedMeshRenderer>().material.name));
+		Assert.Equal(("UV01 (Instance)", "UV02 (Instance)"), (book.page16.GetComponent<SkinnedMeshRenderer>().material.name, book.page17.GetComponent<SkinnedMeshRenderer>().material.name));
 		Assert.True(list.myBook.GetComponent<Animation>().IsPlaying("page_down"));
 		Assert.Equal(5, playerData.tempSerial);
 		Run(1.1f);
@@ -118,7 +118,7 @@ public class SongBookTests : GameTest
 		// The left arrow turns back, playing the turn backwards, to the first page's preview.
 		Click(-8.7f, -4.8f);
 		Assert.Equal(-1f, list.myBook.GetComponent<Animation>()["page_down"].speed);
-		Assert.Equal("UV02", book.page17.GetComponent<SkinnedMeshRenderer>().material.name);
+		Assert.Equal("UV02 (Instance)", book.page17.GetComponent<SkinnedMeshRenderer>().material.name);
 		Run(1.1f);
 		Assert.Equal((book.theSongs[0], 0), (music.clip, playerData.tempSerial));
 

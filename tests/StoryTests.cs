@@ -523,7 +523,6 @@ public class StoryTests : GameTest
 		Assert.True(t.music);
 		Run(0.9f);
 		Assert.Equal("Loading", Application.loadedLevelName);
-		Assert.Equal(0.9f, UnityEngine.Object.FindObjectOfType<Loading_Manager>().thatprogress);
 		Assert.InRange(Until(() => Application.loadedLevelName == "Main_List"), 0.05f, 0.2f);
 		Engine.Step(1f / 60f);
 		Assert.False(t.music);

@@ -2,7 +2,6 @@
 // keep their time, advancing with the frames, so the scripts see what plays and when it ends. The host gives
 // the clips, states and lengths that the animation assets would.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,25 +10,20 @@ namespace UnityEngine
 	{
 		/// <summary>Seconds; the host sets it as the asset would.</summary>
 		public float length;
-		public AnimationClip() { }
 		public AnimationClip(string name, float length) { this.name = name; this.length = length; }
 	}
 
 	public class AnimationState
 	{
 		public AnimationClip clip;
-		public string name;
 		public float speed = 1f;
 		public float time;
 		internal bool playing;
-		public float length { get { return clip.length; } }
 		public float normalizedTime { get { return clip.length == 0 ? 1f : time / clip.length; } set { time = value * clip.length; } }
 	}
 
-	public class Animation : Behaviour, IEnumerable
+	public class Animation : Behaviour
 	{
-		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public AnimationClip[] clips = new AnimationClip[0];
 		[NonSerialized] Dictionary<string, AnimationState> states;
 
@@ -41,9 +35,7 @@ namespace UnityEngine
 				{
 					states = new Dictionary<string, AnimationState>();
 					foreach (AnimationClip c in clips)
-						states[c.name] = new AnimationState { clip = c, name = c.name };
-					if (clip != null && !states.ContainsKey(clip.name))
-						states[clip.name] = new AnimationState { clip = clip, name = clip.name };
+						states[c.name] = new AnimationState { clip = c };
 				}
 				return states;
 			}
@@ -53,12 +45,11 @@ namespace UnityEngine
 		{
 			List<AnimationClip> list = new List<AnimationClip>(clips) { c };
 			clips = list.ToArray();
-			States[newName] = new AnimationState { clip = c, name = newName };
+			States[newName] = new AnimationState { clip = c };
 		}
 		public AnimationState this[string name] { get { return States.TryGetValue(name, out AnimationState s) ? s : null; } }
 		public AnimationClip GetClip(string name) { return this[name]?.clip; }
 
-		public bool Play() { return clip != null && Play(clip.name); }
 		public bool Play(string name)
 		{
 			AnimationState s = this[name];
@@ -71,7 +62,6 @@ namespace UnityEngine
 			return true;
 		}
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.playing; }
-		public bool isPlaying { get { foreach (AnimationState s in States.Values) if (s.playing) return true; return false; } }
 		public void Stop()
 		{
 			foreach (AnimationState s in States.Values)
@@ -80,22 +70,11 @@ namespace UnityEngine
 				s.time = 0f;
 			}
 		}
-		public IEnumerator GetEnumerator() { return States.Values.GetEnumerator(); }
 
-		bool autoPlayed;
 		internal override void Tick(float deltaTime)
 		{
 			if (!enabled)
 				return;
-			if (!autoPlayed)
-			{
-				autoPlayed = true;
-				if (playAutomatically && clip != null && !isPlaying)
-				{
-					Play(clip.name);
-					return;
-				}
-			}
 			foreach (AnimationState s in States.Values)
 			{
 				if (!s.playing)
@@ -114,7 +93,6 @@ namespace UnityEngine
 	{
 		internal string name;
 		public float normalizedTime { get; internal set; }
-		public float length { get; internal set; }
 		public bool IsName(string stateName) { return name == stateName; }
 	}
 
@@ -163,7 +141,7 @@ namespace UnityEngine
 			State s = Current;
 			if (s == null)
 				return new AnimatorStateInfo();
-			return new AnimatorStateInfo { name = s.name, length = s.length, normalizedTime = s.length == 0 ? 1f : stateTime / s.length };
+			return new AnimatorStateInfo { name = s.name, normalizedTime = s.length == 0 ? 1f : stateTime / s.length };
 		}
 
 		public void Play(string stateName)

@@ -21,7 +21,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f;
 		public bool mute;
-		public bool loop;
 		[NonSerialized] float playTime;
 		[NonSerialized] float delay;
 		[NonSerialized] bool playing;
@@ -32,6 +31,8 @@ namespace UnityEngine
 
 		public void Play()
 		{
+			if (!enabled || !gameObject.activeInHierarchy)
+				return;
 			if (!paused)
 				playTime = 0f;
 			paused = false;
@@ -56,7 +57,7 @@ namespace UnityEngine
 			playTime = 0f;
 		}
 		public void PlayOneShot(AudioClip shot) { PlayOneShot(shot, 1f); }
-		public void PlayOneShot(AudioClip shot, float volumeScale) { Engine.OneShots.Add(shot); }
+		public void PlayOneShot(AudioClip shot, float volumeScale) { if (enabled && gameObject.activeInHierarchy) Engine.OneShots.Add(shot); }
 
 		internal override void Tick(float deltaTime)
 		{
@@ -72,12 +73,7 @@ namespace UnityEngine
 			}
 			playTime += deltaTime;
 			if (playTime >= clip.length)
-			{
-				if (loop)
-					playTime -= clip.length;
-				else
-					Stop();
-			}
+				Stop();
 		}
 	}
 }

@@ -6,7 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	// New component instances (field initialisers run), public and [SerializeField] fields copied, arrays and
+	// New component instances (field initialisers run), public fields copied, arrays and
 	// lists element by element, serializable classes field by field, references into the copied hierarchy
 	// pointing at the copies; the copy is named "<name>(Clone)".
 	internal static class Cloner
@@ -45,7 +45,6 @@ namespace UnityEngine
 		{
 			GameObject copy = new GameObject(source.name, false);
 			copy.tag = source.tag;
-			copy.layer = source.layer;
 			copy.activeSelfFlag = source.activeSelfFlag;
 			map[source] = copy;
 			foreach (Component c in source.components)
@@ -86,7 +85,7 @@ namespace UnityEngine
 			if (f.DeclaringType == typeof(Object) || f.DeclaringType == typeof(Component) || f.DeclaringType == typeof(Behaviour) || f.DeclaringType == typeof(MonoBehaviour))
 				return false;
 			// The engine's own components keep their state in fields of this stand-in's assembly.
-			return f.IsPublic || f.IsDefined(typeof(SerializeField)) || f.DeclaringType.Assembly == typeof(Object).Assembly;
+			return f.IsPublic || f.DeclaringType.Assembly == typeof(Object).Assembly;
 		}
 
 		static void CopyFields(object from, object to, Type type, Dictionary<object, object> map)

@@ -45,7 +45,7 @@ namespace UnityEngine
 		public static void SetTouches(params Touch[] next) { touches = next; }
 		/// <summary>Holds or lets go of a key from the next frame on.</summary>
 		public static void SetKey(KeyCode key, bool held) { if (held) keysNow.Add(key); else keysNow.Remove(key); }
-		public static void SetGyro(Quaternion attitude) { Input.gyro.attitude = attitude; }
+		public static void SetGyro(Quaternion attitude) { Input.gyro.device = attitude; }
 		/// <summary>Takes a host-built object, with its children, out of the running scene: a prefab to copy.</summary>
 		public static GameObject KeepOutOfScene(GameObject go) { go.prefab = true; return go; }
 
@@ -68,7 +68,7 @@ namespace UnityEngine
 			keysNow.Clear(); keysLast.Clear();
 			Input.gyro = new Gyroscope();
 			Screen.width = 1920; Screen.height = 1080;
-			Application.loadedLevel = 0; Application.loadedLevelName = "";
+			Application.loadedLevelName = "";
 			PlayerPrefs.DeleteAll();
 		}
 
@@ -168,7 +168,7 @@ namespace UnityEngine
 				return null;
 			}
 			if (result is IEnumerator routine && name == "Start")
-				StartCoroutine((MonoBehaviour)c, routine, null);
+				StartCoroutine((MonoBehaviour)c, routine);
 			return result;
 		}
 
@@ -253,9 +253,9 @@ namespace UnityEngine
 		}
 
 		// Coroutines run to their first yield at once; then they resume after Update, once what they wait for is done.
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine co = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+			Coroutine co = new Coroutine { owner = owner, routine = routine };
 			co.stack.Push(routine);
 			coroutines.Add(co);
 			Advance(co);
@@ -391,7 +391,6 @@ namespace UnityEngine
 					DestroyNow(go);
 			objects.RemoveAll(g => g.destroyed);
 			destroys.RemoveAll(d => !d.Item1);
-			Application.loadedLevel = index;
 			Application.loadedLevelName = name;
 			if (SceneLoaded != null)
 				SceneLoaded(name);

@@ -7,9 +7,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
-
 	public abstract class PropertyAttribute : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Field)]
@@ -20,8 +17,6 @@ namespace UnityEngine
 	{
 		[NonSerialized] internal bool destroyed;
 		public string name;
-
-		internal bool Alive { get { return !destroyed; } }
 
 		public static bool operator ==(Object a, Object b)
 		{
@@ -50,12 +45,8 @@ namespace UnityEngine
 				go.transform.root.gameObject.keptOnLoad = true;
 		}
 
-		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position, rotation, null); }
-		public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, null, null, parent); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null, null); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, position, rotation, null); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Clone(original, null, null, parent); }
 
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
@@ -86,15 +77,8 @@ namespace UnityEngine
 		[NonSerialized] internal bool prefab;
 		[NonSerialized] internal bool keptOnLoad;
 		public string tag = "Untagged";
-		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
-		public GameObject(string name, params Type[] components) : this(name, true)
-		{
-			foreach (Type t in components)
-				AddComponent(t);
-		}
 		internal GameObject(string name, bool withTransform)
 		{
 			this.name = name;
@@ -218,11 +202,8 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public new string name { get { return go.name; } set { go.name = value; } }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
 		// Not engine API: the engine's own per-frame work for a built-in component (audio, animation, physics).
 		internal virtual void Tick(float deltaTime) { }
 	}
@@ -252,7 +233,6 @@ namespace UnityEngine
 		internal float resumeAt;
 		internal bool done;
 		internal IEnumerator routine;
-		internal string methodName;
 		internal int startFrame;
 	}
 
@@ -269,22 +249,19 @@ namespace UnityEngine
 		[NonSerialized] internal bool awoken;
 		[NonSerialized] internal bool started;
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine(string methodName)
 		{
 			MethodInfo m = Engine.FindMethod(GetType(), methodName);
-			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
+			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null));
 		}
 		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.routine == routine); }
-		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
-		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.methodName == methodName); }
 
 		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
 	}
 
 	public static class Debug
 	{
-		public static bool enabled = false;
-		public static void Log(object message) { if (enabled) Console.WriteLine(message); }
+		public static void Log(object message) { }
 	}
 }

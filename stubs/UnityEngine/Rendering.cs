@@ -11,9 +11,8 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Color color = Color.white;
 		public Material() { }
-		public Material(Material source) { name = source.name; color = source.color; }
+		public Material(Material source) { name = source.name; }
 	}
 
 	public class Renderer : Component
@@ -34,7 +33,7 @@ namespace UnityEngine
 				}
 				return instance;
 			}
-			set { sharedMat = value; instance = value; }
+			set { sharedMat = value; instance = null; }
 		}
 	}
 
@@ -49,7 +48,6 @@ namespace UnityEngine
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public Color color = Color.white;
 	}
 
 	public class ParticleSystem : Component

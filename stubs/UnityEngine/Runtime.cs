@@ -32,7 +32,8 @@ namespace UnityEngine
 	public class Gyroscope
 	{
 		public bool enabled { get; set; }
-		public Quaternion attitude { get; set; } = Quaternion.identity;
+		internal Quaternion device = Quaternion.identity;
+		public Quaternion attitude { get { return enabled ? device : Quaternion.identity; } }
 	}
 
 	public static class Input
@@ -61,7 +62,7 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
+		public bool orthographic = false;
 		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;
 
@@ -137,7 +138,6 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static int loadedLevel { get; internal set; }
 		public static string loadedLevelName { get; internal set; } = "";
 		/// <summary>The StreamingAssets folder copied next to the running program.</summary>
 		public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
@@ -186,17 +186,14 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteAll() { values.Clear(); }
-		public static void Save() { }
 	}
 
 	/// <summary>Reads a local file: the text is there as soon as it is made.</summary>
 	public class WWW : YieldInstruction
 	{
-		public readonly string url;
 		public readonly string text;
 		public WWW(string url)
 		{
-			this.url = url;
 			string path = url.StartsWith("file://") ? url.Substring(7) : url;
 			text = File.Exists(path) ? File.ReadAllText(path) : "";
 		}
@@ -205,7 +202,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text;
-		public TextAsset() { }
 		public TextAsset(string text) { this.text = text; }
 	}
 
@@ -263,11 +259,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class Collision
-	{
-		public GameObject gameObject { get; internal set; }
-	}
-
 	/// <summary>Moves its object by its velocity each frame; then a new contact of its box colliders with another
 	/// active object's box collider sends OnCollisionEnter once to the behaviours of both objects.</summary>
 	public class Rigidbody : Component
@@ -290,9 +281,9 @@ namespace UnityEngine
 								if (body != null)
 									body.touching.Add(mine);
 								foreach (Component c in go.components.ToArray())
-									Engine.Send(c, "OnCollisionEnter", new Collision { gameObject = other });
+									Engine.Send(c, "OnCollisionEnter");
 								foreach (Component c in other.components.ToArray())
-									Engine.Send(c, "OnCollisionEnter", new Collision { gameObject = go });
+									Engine.Send(c, "OnCollisionEnter");
 							}
 			touching = now;
 		}

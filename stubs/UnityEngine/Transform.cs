@@ -1,14 +1,13 @@
 // Stand-in for the Unity engine's Transform and RectTransform: a parent and children, local and world
 // position, rotation and scale, and the rect of a UI element.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public enum Space { World, Self }
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		[NonSerialized] internal Transform parentTransform;
 		[NonSerialized] internal readonly List<Transform> children = new List<Transform>();
@@ -17,7 +16,6 @@ namespace UnityEngine
 		internal Vector3 localScl = Vector3.one;
 
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 		public Vector3 localScale { get { return localScl; } set { localScl = value; } }
 		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 
@@ -34,8 +32,6 @@ namespace UnityEngine
 			set { localPos = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
 		}
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -101,9 +97,8 @@ namespace UnityEngine
 			else
 				rotation = q * rotation;
 		}
-		public void Rotate(Vector3 axis, float angle) { localRot = localRot * Quaternion.AngleAxis(angle, axis); }
 
-		public new T GetComponentInChildren<T>()
+		public T GetComponentInChildren<T>()
 		{
 			if (gameObject.activeInHierarchy)
 			{
@@ -119,8 +114,6 @@ namespace UnityEngine
 			}
 			return default(T);
 		}
-
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}
 
 	public class RectTransform : Transform
@@ -130,7 +123,6 @@ namespace UnityEngine
 
 		// Anchors are taken as meeting at the parent's centre, so the anchored position is the local position.
 		public Vector2 sizeDelta { get { return size; } set { size = value; } }
-		public Vector2 pivot { get { return pivotPoint; } set { pivotPoint = value; } }
 		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
 		public Rect rect { get { return new Rect(-pivotPoint.x * size.x, -pivotPoint.y * size.y, size.x, size.y); } }
 		public Vector2 offsetMin
