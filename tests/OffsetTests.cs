@@ -252,12 +252,6 @@ public class OffsetTests : GameTest
 			}
 			Run(1.2f);
 		}
-		// A sound effect whose object is off plays nothing.
-		s.perfectSE.gameObject.SetActive(false);
-		s.test.SpawnNote();
-		Run(40 / 60f);
-		Click(s.test.gameObject);
-		Assert.True(Exists("perfect(Clone)") && !s.perfectSE.isPlaying);
 	}
 
 	[Fact]

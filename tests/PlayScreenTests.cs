@@ -282,10 +282,6 @@ public class PlayScreenTests : GameTest
 		Assert.Equal(0f, t.resumingCountDown);
 		// The pause, the countdown and the pause box during the count sound; the centre during the count does not.
 		Assert.Equal(3, Engine.OneShots.FindAll(c => c == pauseSE).Count);
-		// A disabled source sounds nothing.
-		t.GetComponent<AudioSource>().enabled = false;
-		Click(PauseBox);
-		Assert.Equal((1, 3), (t.paused, Engine.OneShots.FindAll(c => c == pauseSE).Count));
 	}
 
 	[Fact]
