@@ -465,7 +465,8 @@ public class Story_controller_ver2 : MonoBehaviour {
             storyTextCount = 0;
             lerpTime = 0;
             BGChange = false;
-            StopCoroutine(co);
+            if (co != null)
+                StopCoroutine(co);
             EventCount++;
             if (EventCount < SC.Chapter[currentChapter].sections[currentSection].transform.childCount)
             {
