@@ -14,7 +14,8 @@ namespace Example
 	{
 		public static int Main(string[] args)
 		{
-			if (args.Length < 1 || !int.TryParse(args[0], out int serial) || serial < 0 || serial > 35)
+			if (args.Length < 1 || !int.TryParse(args[0], out int serial) || serial < 0 || serial > 35
+				|| Array.IndexOf(new[] { 3, 7, 11, 19, 23, 27, 31, 35 }, serial) >= 0) // the story slots: no chart
 			{
 				Console.Error.WriteLine("usage: dotnet run --project example -- SERIAL(0-35) [OFFSET_MS]");
 				return 2;
@@ -56,6 +57,8 @@ namespace Example
 			Scenes.PlayerData();
 			for (int i = 0; i < 600 && !playerData.songSetReady; i++)
 				Engine.Step(1f / 60f);
+			// A player who has seen the stories of chapter groups 3 and 6, as playerData marks them when it starts them.
+			playerData.storyLoaded[1] = playerData.storyLoaded[2] = true;
 			playerData.tempSerial = serial;
 			Application.LoadLevel("Game_Play");
 			Engine.Step(1f / 60f);

@@ -129,10 +129,10 @@ namespace Example
 			GameObject[] grade = Effects("grade");
 			GameObject[] gradeAside = Effects("gradeAside");
 
-			// A world-space canvas: 80 units to a world unit, so each cell is one unit wide.
+			// A world-space canvas: 40 units to a world unit, so each cell is two units wide.
 			board.canvas = new GameObject("boardCanvas");
 			board.canvas.AddComponent<RectTransform>().sizeDelta = new Vector2(480, 320);
-			board.canvas.transform.localScale = new Vector3(0.0125f, 0.0125f, 0.0125f);
+			board.canvas.transform.localScale = new Vector3(0.025f, 0.025f, 0.025f);
 			board.cells = new GameObject[24];
 			for (int i = 0; i < 24; i++)
 			{

@@ -473,7 +473,7 @@ public class BillingManager : MonoBehaviour
             grades[2].text = Score.grade[2].ToString();
             grades[3].text = Score.grade[3].ToString();
             grades[4].text = Score.combo.ToString();
-            grades[5].text = Score.score.ToString();
+            grades[5].text = ((int)Score.score).ToString();
             // A new high score is saved before checkRank, since the rank is based on the stored
             // best.
             if(Score.score > playerData.songs[playerData.tempSerial].mHighScore)

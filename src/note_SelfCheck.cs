@@ -37,9 +37,11 @@ public class note_SelfCheck : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		paused = gameTimeOut.paused;
-		// Only stops the clock; input checks still run while paused.
+		// Stops the clock and the input checks while paused.
 		if (paused == 0) {
 			timeCnt += Time.deltaTime;
+					} else {
+			return;
 					}
 		checkButton01 ();
 		if (buttonType == 2) {
@@ -135,7 +137,7 @@ public class note_SelfCheck : MonoBehaviour {
 		void checkButton02(){
 				float holdMaxTime = this.GetComponent<NoteBehavior> ().holdMaxTime;
 				if (pressed) {
-						if (Input.touchCount > 0) {
+						if (Input.touchCount > touchID) {
 								if (Input.GetTouch (touchID).phase == TouchPhase.Moved || Input.GetTouch (touchID).phase == TouchPhase.Stationary) {
 										// Hold box is the full note size, wider than the 0.75 used
 										// for the first tap.

@@ -21,11 +21,15 @@ public class ChartPlayTests : GameTest
 		Assert.Equal(new[] { 0, 0, 0, 8 }, late.grades);
 		Assert.Equal(0f, late.score);
 
+		// The nightmare chart, past its chapter group's story: each tap and hold on time is a top grade but the tap
+		// on the first block, which the example does not pull; the slides and multi-taps it leaves are misses.
 		ResetGame();
-		Program.Result rich = Program.Play(9, 0);
+		Program.Result rich = Program.Play(15, 0);
+		Assert.Equal(new[] { 8, 1, 0, 8 }, rich.grades);
 		Assert.Equal(13000f, rich.maxScore);
 		Assert.Equal(2, rich.sceneAsked);
 		Assert.Empty(Engine.Errors);
+		Assert.Equal(2, Program.Main(new[] { "3" })); // a story slot, with no chart
 	}
 
 	[Fact]
@@ -70,7 +74,6 @@ public class ChartPlayTests : GameTest
 	[Fact]
 	public void BoardPlaysTheChartOnTheSongClockAndEndsOnTheResults()
 	{
-		playerData.storyLoaded[1] = true;
 		Scenes.Board board = Program.StartPlay(15);
 		AudioSource song = board.controller.GetComponent<AudioSource>();
 		Run(0.2f);
@@ -179,12 +182,14 @@ public class ChartPlayTests : GameTest
 		GameObject hold = TouchAtDue("note02(Clone)");
 		NoteBehavior behavior = hold.GetComponent<NoteBehavior>();
 		Assert.Equal(1f, behavior.holdMaxTime);
-		Vector2 at = Camera.main.WorldToScreenPoint(hold.transform.position);
+		UnityEngine.Touch held = new UnityEngine.Touch(0, Camera.main.WorldToScreenPoint(hold.transform.position), TouchPhase.Stationary);
+		// Another finger rests on the board as touch 0; the hold's finger is touch 1.
+		UnityEngine.Touch other = new UnityEngine.Touch(1, Camera.main.WorldToScreenPoint(board.cells[0].transform.position), TouchPhase.Stationary);
 		Assert.Equal(1000f, Score.score);
 		float fill = 1f;
 		for (int i = 0; i < 30; i++)
 		{
-			Engine.SetTouches(new UnityEngine.Touch(0, at, TouchPhase.Stationary));
+			Engine.SetTouches(other, held);
 			Engine.Step(1f / 60f);
 			Assert.True(behavior.holdPrompt.fillAmount < fill);
 			fill = behavior.holdPrompt.fillAmount;
@@ -194,7 +199,8 @@ public class ChartPlayTests : GameTest
 		Assert.InRange(Score.score, 1140f, 1160f);
 		for (int i = 0; i < 60; i++)
 		{
-			Engine.SetTouches(new UnityEngine.Touch(0, at, TouchPhase.Stationary));
+			// The other finger lifts late in the hold: the hold reads touch 1 only while two touches exist.
+			Engine.SetTouches(i < 40 ? new[] { other, held } : new[] { held });
 			Engine.Step(1f / 60f);
 		}
 		Assert.InRange(Score.score, 1299f, 1305f);

@@ -88,12 +88,12 @@ public class NoteTypeTests : GameTest
 					prompts.Add(p);
 					arrows.Add(p.transform.GetChild(2).eulerAngles.z);
 				}
-			// The finger follows the path: on to the first prompt not yet graded, once that one is nearly due. It
-			// comes down a little left of the start, to be further than a unit from the next prompt (a tap on it).
+			// The finger comes down on the centre of the start cell and follows the path: on to the first prompt
+			// not yet graded, once that one is nearly due.
 			slideNote_SelfCheck next = prompts.FirstOrDefault(p => p && !p.pressed);
 			if (next != null && next.timeCnt + Dt >= Due - 0.05f)
 			{
-				Frame(down ? At(next.transform.position, TouchPhase.Moved) : At(Cell(1) + Vector3.left * 0.3f, TouchPhase.Began));
+				Frame(down ? At(next.transform.position, TouchPhase.Moved) : At(Cell(1), TouchPhase.Began));
 				down = true;
 			}
 			else
@@ -199,8 +199,8 @@ public class NoteTypeTests : GameTest
 				Frame(At(Cell(10), TouchPhase.Began));
 			else if (f == 54) // on the beat, but not a new touch
 				Frame(At(Cell(10), TouchPhase.Stationary));
-			else if (f == 55) // begun 0.6 units off the cell's centre: outside it
-				Frame(At(Cell(10) + Vector3.right * 0.6f, TouchPhase.Began));
+			else if (f == 55) // begun 1.2 units off the cell's centre: outside it
+				Frame(At(Cell(10) + Vector3.right * 1.2f, TouchPhase.Began));
 			else if (f == 69)
 				Frame(At(Cell(10), TouchPhase.Began));
 			else
@@ -218,18 +218,26 @@ public class NoteTypeTests : GameTest
 	public void TransformBlockSettlesCountsForTheNextNoteThenResetsAndCellsFlip()
 	{
 		Play();
+		// "2,14,1200,2200" before it, held on time on its corner towards the block, is let go before the block's note comes.
+		GameObject hold = StepUntil("note02(Clone)");
+		Vector3 grip = hold.transform.position + new Vector3(0.6f, 0.6f, 0);
+		Frames(38);
+		for (int i = 0; i <= 61; i++)
+			Frame(At(grip, i == 0 ? TouchPhase.Began : i < 61 ? TouchPhase.Stationary : TouchPhase.Ended));
+		float[] before = Grades();
 		// "3,8,3000,1,2,2": cell 8 leads a 2 by 2 block that grows right and down.
 		GameObject hint = StepUntil("transformHint(Clone)");
 		button_Transform leader = board.cells[8].GetComponent<button_Transform>();
 		Vector3 start = Cell(8);
 		Assert.Equal(board.cells[8].transform.localPosition, hint.transform.localPosition);
-		// The drag begins on the leader at the transform note's due time (that note is a tap there too) ...
+		// The drag begins on the leader by the block's centre at the transform note's due time: a top grade on that note ...
 		Frames(38);
-		Frame(At(start, TouchPhase.Began));
+		Frame(At(start + new Vector3(0.6f, -0.6f, 0), TouchPhase.Began));
+		Assert.Equal(1, Gained(before, 0));
 		Assert.False(hint);
 		Assert.True(board.sounds["pull"].isPlaying);
 		// ... and pulls past the block's far corner.
-		Vector3 corner = start + new Vector3(1.6f, -1.6f, 0);
+		Vector3 corner = start + new Vector3(3.2f, -3.2f, 0);
 		for (int i = 0; i < 5; i++)
 			Frame(At(corner, TouchPhase.Moved));
 		Frame(At(corner, TouchPhase.Ended));
@@ -246,7 +254,7 @@ public class NoteTypeTests : GameTest
 		Assert.Equal(centre, tap.transform.localPosition);
 		Assert.Equal(new Vector2(160, 160), tap.transform.GetChild(1).GetComponent<RectTransform>().sizeDelta);
 		Assert.True(tap.GetComponent<note_SelfCheck>().transformSuceeded);
-		float[] before = Grades();
+		before = Grades();
 		Frames(38);
 		Frame(At(tap.transform.position, TouchPhase.Began));
 		Assert.Equal(1, Gained(before, 0));
@@ -278,7 +286,7 @@ public class NoteTypeTests : GameTest
 		// A touch begun on another cell neither takes the hint nor grips the block.
 		Frame(At(Cell(7), TouchPhase.Began));
 		Frame(At(start, TouchPhase.Moved));
-		Frame(At(start + new Vector3(1.6f, 0, 0), TouchPhase.Moved));
+		Frame(At(start + new Vector3(3.2f, 0, 0), TouchPhase.Moved));
 		Frame();
 		Assert.True(hint);
 		Assert.False(leader.isPressedForTransform);
@@ -287,13 +295,13 @@ public class NoteTypeTests : GameTest
 		Frame(At(start, TouchPhase.Began));
 		Assert.False(hint);
 		// A block growing right and down does not grow left or up.
-		Frame(At(start + new Vector3(-1.6f, 1.6f, 0), TouchPhase.Moved));
+		Frame(At(start + new Vector3(-3.2f, 3.2f, 0), TouchPhase.Moved));
 		Assert.Equal(new Vector2(80, 80), rect.sizeDelta);
 		// Right only: 160 by 80 of 160 by 160 is progress 0.75, short of 0.8, so letting go snaps it back.
-		Frame(At(start + new Vector3(1.6f, 0, 0), TouchPhase.Moved));
+		Frame(At(start + new Vector3(3.2f, 0, 0), TouchPhase.Moved));
 		Assert.Equal(new Vector2(160, 80), rect.sizeDelta);
 		Assert.Equal(0.75f, leader.enlargeProgress, 3);
-		Frame(At(start + new Vector3(1.6f, 0, 0), TouchPhase.Ended));
+		Frame(At(start + new Vector3(3.2f, 0, 0), TouchPhase.Ended));
 		Frame();
 		Assert.Equal(new Vector2(80, 80), rect.sizeDelta);
 		Assert.Equal(leader.myStartPos, rect.localPosition);

@@ -148,6 +148,8 @@ public class PlayScreenTests : GameTest
 		Run(1f);
 		Assert.Equal(songTime, board.controller.timeSinceSongStart);
 		Assert.Equal(noteTime, note.timeCnt);
+		Frame(TouchAt(0, note.transform.position, TouchPhase.Began)); // a tap on the note while paused grades nothing
+		Assert.Equal(0f, Score.grade[0] + Score.grade[1] + Score.grade[2] + Score.grade[3]);
 		Assert.InRange(timeOut.myMask.color.a, 0.4f, 0.42f);
 		Assert.True(restart.gameObject.activeInHierarchy);
 

@@ -59,7 +59,7 @@ public class SongBookTests : GameTest
 		playerData.songs[5].mMaxScore = 10000;
 		Score.grade = new float[] { 8, 1, 1, 0 };
 		Score.combo = 9;
-		Score.score = 8500;
+		Score.score = 8500.25f; // with a fraction of a hold's bonus
 		Book_Usage2.billing = true;
 		Book_Usage2 book = SongBook();
 		BillingManager results = book.billingManager.GetComponent<BillingManager>();
@@ -73,7 +73,7 @@ public class SongBookTests : GameTest
 		Run(0.1f);
 		Assert.Equal(5, playerData.tempSerial);
 		Assert.Equal(new[] { "8", "1", "1", "0", "9", "8500", "85.00%" }, new[] { 0, 1, 2, 3, 4, 5, 6 }.Select(i => Shown(results, i)));
-		Assert.Equal((true, 8500f), (results.newRecord.enabled, playerData.songs[5].mHighScore));
+		Assert.Equal((true, 8500.25f), (results.newRecord.enabled, playerData.songs[5].mHighScore));
 		Assert.Equal((results.ranks[1], true, true), (results.rank.sprite, results.rankParticles[2].activeSelf, results.clearSeal.enabled));
 		Assert.True(Vars.songUnlocked[2]);
 		Assert.Equal((results.achievementPics[0], 1), (results.achievementPic.sprite, playerData.songs[5].mAchievement));
