@@ -6,8 +6,8 @@ using UnityEngine;
 namespace Example
 {
 	/// <summary>
-	/// The start: plays one chart through the board as the engine would, touching each tap and hold note
-	/// at its due time plus an offset, and prints what the play came to.
+	/// The start: plays one chart through the board as the engine would, touching each tap and hold note and
+	/// pulling each transform note's block at its due time plus an offset, and prints what the play came to.
 	///   dotnet run --project example -- SERIAL [OFFSET_MS]
 	/// </summary>
 	public static class Program
@@ -90,7 +90,7 @@ namespace Example
 			return r;
 		}
 
-		/// <summary>Watches the board's tap and hold notes and touches each one at its due time plus the offset.</summary>
+		/// <summary>Watches the board's tap, hold and transform notes and touches each one at its due time plus the offset.</summary>
 		public class Player
 		{
 			readonly float offset;
@@ -112,17 +112,22 @@ namespace Example
 					if (note.timeCnt + 1f / 60f < due - 1e-4f)
 						continue;
 					Vector2 at = Camera.main.WorldToScreenPoint(note.transform.position);
+					// A transform note sits on its block's centre: its block is pulled from the leader cell past the far corner.
+					GameObject leader = note.name == "note03(Clone)" ? UnityEngine.Object.FindObjectOfType<board_Controller>().transformingButton : null;
+					Vector3 toCentre = leader ? note.transform.position - leader.transform.position : Vector3.zero;
 					if (!fingers.TryGetValue(note, out int finger))
 					{
 						// As on a device, a new finger takes the lowest id not held down.
 						for (finger = 0; fingers.ContainsValue(finger); finger++) { }
 						fingers[note] = finger;
-						touches.Add(new UnityEngine.Touch(finger, at, TouchPhase.Began));
+						touches.Add(new UnityEngine.Touch(finger, Camera.main.WorldToScreenPoint(note.transform.position - toCentre * 0.6f), TouchPhase.Began));
 						continue;
 					}
-					float holdEnd = due + note.GetComponent<NoteBehavior>().holdMaxTime;
+					float holdEnd = due + (leader ? 0.1f : note.GetComponent<NoteBehavior>().holdMaxTime);
 					bool last = note.timeCnt + 1f / 60f >= holdEnd;
-					touches.Add(new UnityEngine.Touch(finger, at, last ? TouchPhase.Ended : TouchPhase.Stationary));
+					if (leader)
+						at = Camera.main.WorldToScreenPoint(note.transform.position + toCentre * 3f);
+					touches.Add(new UnityEngine.Touch(finger, at, last ? TouchPhase.Ended : leader ? TouchPhase.Moved : TouchPhase.Stationary));
 					if (last)
 					{
 						done.Add(note);

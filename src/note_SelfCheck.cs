@@ -137,7 +137,8 @@ public class note_SelfCheck : MonoBehaviour {
 		void checkButton02(){
 				float holdMaxTime = this.GetComponent<NoteBehavior> ().holdMaxTime;
 				if (pressed) {
-						if (Input.touchCount > touchID) {
+						// touchID indexes this frame's touches: once an earlier finger lifts, the hold's finger is a lower one.
+						if ((touchID = Mathf.Min (touchID, Input.touchCount - 1)) >= 0) {
 								if (Input.GetTouch (touchID).phase == TouchPhase.Moved || Input.GetTouch (touchID).phase == TouchPhase.Stationary) {
 										// Hold box is the full note size, wider than the 0.75 used
 										// for the first tap.

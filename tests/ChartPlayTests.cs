@@ -21,11 +21,11 @@ public class ChartPlayTests : GameTest
 		Assert.Equal(new[] { 0, 0, 0, 8 }, late.grades);
 		Assert.Equal(0f, late.score);
 
-		// The nightmare chart, past its chapter group's story: each tap and hold on time is a top grade but the tap
-		// on the first block, which the example does not pull; the slides and multi-taps it leaves are misses.
+		// The nightmare chart, past its chapter group's story: each tap, hold and pulled block on time is a top grade;
+		// the slides and multi-taps that the example leaves are misses.
 		ResetGame();
 		Program.Result rich = Program.Play(15, 0);
-		Assert.Equal(new[] { 8, 1, 0, 8 }, rich.grades);
+		Assert.Equal(new[] { 9, 0, 0, 8 }, rich.grades);
 		Assert.Equal(13000f, rich.maxScore);
 		Assert.Equal(2, rich.sceneAsked);
 		Assert.Empty(Engine.Errors);
@@ -199,8 +199,8 @@ public class ChartPlayTests : GameTest
 		Assert.InRange(Score.score, 1140f, 1160f);
 		for (int i = 0; i < 60; i++)
 		{
-			// The other finger lifts late in the hold: the hold reads touch 1 only while two touches exist.
-			Engine.SetTouches(i < 40 ? new[] { other, held } : new[] { held });
+			// The other finger has lifted: the hold's finger is the one touch left, and the hold goes on scoring.
+			Engine.SetTouches(held);
 			Engine.Step(1f / 60f);
 		}
 		Assert.InRange(Score.score, 1299f, 1305f);
