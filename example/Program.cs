@@ -111,8 +111,8 @@ namespace Example
 					// timeCnt grows by a frame after these touches are read, so a touch is set a frame early.
 					if (note.timeCnt + 1f / 60f < due - 1e-4f)
 						continue;
-					Vector2 at = Camera.main.WorldToScreenPoint(note.transform.position);
 					// A transform note sits on its block's centre: its block is pulled from the leader cell past the far corner.
+					// A tap or hold has no leader, and its finger stays on the note.
 					GameObject leader = note.name == "note03(Clone)" ? UnityEngine.Object.FindObjectOfType<board_Controller>().transformingButton : null;
 					Vector3 toCentre = leader ? note.transform.position - leader.transform.position : Vector3.zero;
 					if (!fingers.TryGetValue(note, out int finger))
@@ -125,8 +125,7 @@ namespace Example
 					}
 					float holdEnd = due + (leader ? 0.1f : note.GetComponent<NoteBehavior>().holdMaxTime);
 					bool last = note.timeCnt + 1f / 60f >= holdEnd;
-					if (leader)
-						at = Camera.main.WorldToScreenPoint(note.transform.position + toCentre * 3f);
+					Vector2 at = Camera.main.WorldToScreenPoint(note.transform.position + toCentre * 3f);
 					touches.Add(new UnityEngine.Touch(finger, at, last ? TouchPhase.Ended : leader ? TouchPhase.Moved : TouchPhase.Stationary));
 					if (last)
 					{
