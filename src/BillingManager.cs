@@ -455,9 +455,9 @@ public class BillingManager : MonoBehaviour
         {
             if (tempScore[array] < Score.score)
             {
-                // One tenth of the final score per tick, so the score fills in about ten ticks; a
-                // score under 10 adds 0, stalls here until a click skips ahead.
-                tempScore[array] += (int)(Score.score / 10);
+                // One tenth of the final score per tick, at least 1, so the score fills in about ten
+                // ticks.
+                tempScore[array] += (int)Mathf.Max(1f, Score.score / 10);
                 grades[array].text = tempScore[array].ToString();
             }
             else
@@ -482,11 +482,11 @@ public class BillingManager : MonoBehaviour
                 playerData.songs[playerData.tempSerial].mHighScore = Score.score;
             }
 
-            checkRank();
-
             // Maximum score is 1000 per judged note, the sum of all four grade counts; with no
             // notes it is 0 and the ratios below divide by it.
             playerData.songs[playerData.tempSerial].mMaxScore = 1000 * (Score.grade[0] + Score.grade[1] + Score.grade[2] + Score.grade[3]);
+            checkRank();
+
             grades[6].text = (Score.score / playerData.songs[playerData.tempSerial].mMaxScore * 100).ToString("f2") + "%";
         }
     }
@@ -539,7 +539,7 @@ public class BillingManager : MonoBehaviour
             if(playerData.tempSerial / 4 < 11)
             {
                 Vars.songUnlocked[(playerData.tempSerial/4)+1] = true;
-                CollectionsPageManager.songAccessed[playerData.tempSerial / 4] = true;
+                CollectionsPageManager.songAccessed[(playerData.tempSerial / 4) + 1] = true;
             }
             // Songs 0, 3 and 6 also unlock the song three places ahead.
             if(playerData.tempSerial/4 % 3 == 0 && playerData.tempSerial/4 < 9)
@@ -563,7 +563,8 @@ public class BillingManager : MonoBehaviour
         else if ((int)Score.grade[3] == 0)
         {
             achievementPic.sprite = achievementPics[0];
-            playerData.songs[playerData.tempSerial].mAchievement = 1;
+            if (playerData.songs[playerData.tempSerial].mAchievement < 1)
+                playerData.songs[playerData.tempSerial].mAchievement = 1;
         }
         else
         {

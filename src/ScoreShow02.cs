@@ -80,7 +80,7 @@ public class ScoreShow02 : MonoBehaviour
 			if(tempScore[array] < Score.score) {
 				// Score rises in tenths, about ten steps, then snaps to the exact value since the
 				// last step may overshoot.
-				tempScore[array] += (int)(Score.score/10f);
+				tempScore[array] += (int)Mathf.Max(1f, Score.score/10f);
 				grades[array].text = tempScore[array].ToString();
 			}
 			else {

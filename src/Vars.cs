@@ -49,8 +49,8 @@ public static class Vars {
 			this.mDiff = diff;
 			this.mLevel = level;
 			this.mNoteLength = noteLength;
-			this.mHighScore = 0;
-			this.mMaxScore = 1;
+			this.mHighScore = highScore;
+			this.mMaxScore = maxScore;
 			this.mAchievement = achievement;
 			this.mBoardSet = boardSet;
 		}

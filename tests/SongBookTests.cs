@@ -179,6 +179,14 @@ public class SongBookTests : GameTest
 		Assert.Contains(show02.backSE, Engine.OneShots);
 		Run(1.1f);
 		Assert.Equal("Song_List", Application.loadedLevelName);
+		// A score under ten still counts up to its value.
+		Score.score = 5;
+		GameObject low = new GameObject("ScoreShow02");
+		low.AddComponent<AudioSource>();
+		show02 = low.AddComponent<ScoreShow02>();
+		show02.texts = Enumerable.Range(0, 7).Select(i => Add<Text>("low" + i).gameObject).ToArray();
+		Run(1.5f);
+		Assert.Equal("5", show02.texts[5].GetComponent<Text>().text);
 
 		// Temp, on the main list: a click on the book opens it, moves it up to the camera and fades to black.
 		Application.LoadLevel("Main_List");
@@ -338,16 +346,16 @@ public class SongBookTests : GameTest
 		Assert.Equal(0, diff.difficulty);
 	}
 
-	// Skips to the totals of a play of serial whose best over max is ratio, on a results screen of its own.
-	static BillingManager Billed(int serial, float ratio)
+	// Skips to the totals of a play of serial whose best over max is ratio (good hits of the 100 notes), on a
+	// results screen of its own; the stored max is what the song table left.
+	static BillingManager Billed(int serial, float ratio, float good = 0)
 	{
 		foreach (BillingManager old in Object.FindObjectsOfType<BillingManager>())
 			Object.Destroy(old.gameObject);
 		Engine.Step(1f / 60f);
 		playerData.tempSerial = serial;
 		playerData.songs[serial].mHighScore = 0;
-		playerData.songs[serial].mMaxScore = 100000;
-		Score.grade = new float[] { 100, 0, 0, 0 };
+		Score.grade = new float[] { 100 - good, good, 0, 0 };
 		Score.score = ratio * 100000;
 		BillingManager b = Results(true);
 		Run(0.1f);
@@ -407,6 +415,10 @@ public class SongBookTests : GameTest
 				Assert.Equal(p == particle[i], b.rankParticles[p].activeSelf);
 			Assert.Equal(i == 0, Engine.OneShots.Contains(b.SEs[1]));
 		}
+		// A worse run keeps the stored top badge.
+		Billed(1, 0.98f);
+		Billed(1, 0.9f, 1);
+		Assert.Equal(2, playerData.songs[1].mAchievement);
 	}
 
 	// ---- the host's part: input and the objects of the Song_List scene ----
