@@ -4,7 +4,10 @@ public class BGM_Ctrl : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// Survives scene loads, so the music keeps playing between menu scenes.
+		// Survives scene loads, so the music keeps playing between menu scenes; the copy that its
+		// scene brings on a later visit goes.
+		foreach (BGM_Ctrl other in FindObjectsOfType<BGM_Ctrl>())
+			if (other != this && other.name == name) { Destroy(gameObject); return; }
 		DontDestroyOnLoad(gameObject);
 	}
 	

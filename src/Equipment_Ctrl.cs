@@ -270,7 +270,7 @@ public class Equipment_Ctrl : MonoBehaviour {
 						capState = 0;
 						myCapIconSub.enabled = false;
 					}
-					myCapIconSub.rectTransform.localPosition = new Vector3(myCapIcon.rectTransform.localPosition.x-495,165.5f,0);
+					myCapIconSub.rectTransform.localPosition = new Vector3(myCapIcon.rectTransform.localPosition.x-Mathf.Sign(myCapIcon.rectTransform.localPosition.x)*495,165.5f,0);
 				}else{
 					myCapIconSub.rectTransform.localPosition = 
 						Vector3.Lerp(myCapIconSub.rectTransform.localPosition,new Vector3(0,165.5f,0),Time.deltaTime*spd);
@@ -280,7 +280,7 @@ public class Equipment_Ctrl : MonoBehaviour {
 						capState = 0;
 						myCapIcon.enabled = false;
 					}
-					myCapIcon.rectTransform.localPosition = new Vector3(myCapIconSub.rectTransform.localPosition.x-495,165.5f,0);
+					myCapIcon.rectTransform.localPosition = new Vector3(myCapIconSub.rectTransform.localPosition.x+495,165.5f,0);
 				}
 			}else{
 				myCapIconSub.rectTransform.localPosition = 
@@ -350,7 +350,7 @@ public class Equipment_Ctrl : MonoBehaviour {
 						clothState = 0;
 						myClothIconSub.enabled = false;
 					}
-					myClothIconSub.rectTransform.localPosition = new Vector3(myClothIcon.rectTransform.localPosition.x-495,-187.1f,0);
+					myClothIconSub.rectTransform.localPosition = new Vector3(myClothIcon.rectTransform.localPosition.x-Mathf.Sign(myClothIcon.rectTransform.localPosition.x)*495,-187.1f,0);
 				}else{
 					myClothIconSub.rectTransform.localPosition = 
 						Vector3.Lerp(myClothIconSub.rectTransform.localPosition,new Vector3(0,-187.1f,0),Time.deltaTime*spd);
@@ -360,7 +360,7 @@ public class Equipment_Ctrl : MonoBehaviour {
 						clothState = 0;
 						myClothIcon.enabled = false;
 					}
-					myClothIcon.rectTransform.localPosition = new Vector3(myClothIconSub.rectTransform.localPosition.x-495,-187.1f,0);
+					myClothIcon.rectTransform.localPosition = new Vector3(myClothIconSub.rectTransform.localPosition.x+495,-187.1f,0);
 				}
 			}else{
 				myClothIconSub.rectTransform.localPosition = 

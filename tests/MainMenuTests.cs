@@ -278,8 +278,11 @@ public class MainMenuTests : GameTest
 		Assert.Equal(10, Story_controller_ver2.whereToGo);
 		Assert.Equal(2, TutorialControl.tutorialReturnScene);
 		Assert.True(Vars.tutorialUnlocked[0] && Vars.songUnlocked[0] && playerData.storyLoaded[0]);
-		// The music goes on into Loading, muted there.
+		// The music goes on into Loading, muted there, and alone back on the list.
 		Assert.True(s.bgm && s.bgm.mute);
+		LoadMainList();
+		Run(0.1f);
+		Assert.Same(s.bgm.gameObject, Assert.Single(UnityEngine.Object.FindObjectsOfType<BGM_Ctrl>()).gameObject);
 	}
 
 	[Fact]
@@ -450,6 +453,14 @@ public class MainMenuTests : GameTest
 		Assert.Equal(2, Vars.capSerial);
 		Assert.Equal(0f, e.myCapIcon.rectTransform.localPosition.x);
 		Assert.Equal("點心之國．鮮奶油帽", e.capText.text);
+		// A short hold of a left arrow snaps back, the item before it kept on the right meanwhile.
+		foreach (var (y, sub, item) in new[] { (1.5f, e.myCapIconSub, e.CapsIcon[1]), (-3.3f, e.myClothIconSub, e.ClothesIcon[3]) })
+		{
+			OnBoard(s, -250f, y, true);
+			Run(0.3f);
+			OnBoard(s, -250f, y, false);
+			Assert.True(sub.rectTransform.localPosition.x > 400 && sub.sprite == item);
+		}
 	}
 
 	[Fact]
