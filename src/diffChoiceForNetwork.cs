@@ -48,8 +48,7 @@ public class diffChoiceForNetwork : MonoBehaviour
     {
         setDifficultyPoses();
         // tempSerial packs song and difficulty as song * 4 + difficulty, so the low two bits give
-        // 0 to 3. A value of 3 indexes difficultyXPos[3], which is the frame row rather than a
-        // layout row.
+        // 0 to 3. The extra mode (3) shows the hard layout, as checkDifficulty draws it.
         difficulty = playerData.tempSerial % 4;
     }
 
@@ -59,14 +58,18 @@ public class diffChoiceForNetwork : MonoBehaviour
         {
             // The lobby panel may not exist yet when this starts, so the lookup is retried every
             // frame until it succeeds.
-            myMainMenu = GameObject.Find("MainPanel").GetComponent<LobbyMainMenu>();
+            if (GameObject.Find("MainPanel"))
+                myMainMenu = GameObject.Find("MainPanel").GetComponent<LobbyMainMenu>();
         }
         else
         {
             mySongSerial = myMainMenu.mysongSerial;
 
-            // Rebuilt each frame so a song change in the lobby keeps the chosen difficulty. For
-            // example, song 5 on hard gives 5 * 4 + 2 = 22.
+            // Rebuilt each frame so a song change in the lobby keeps the chosen difficulty; a song
+            // without the extra mode drops it back to hard, as the toggle would. For example, song
+            // 5 on hard gives 5 * 4 + 2 = 22.
+            if (difficulty == 3 && !Vars.mNMEnabled[mySongSerial])
+                difficulty = 2;
             playerData.tempSerial = mySongSerial * 4 + difficulty;
 
             // mySongPics and songNames are indexed by song serial and must have an entry for every
@@ -97,17 +100,19 @@ public class diffChoiceForNetwork : MonoBehaviour
     /// </summary>
     void checkDifficulty ()
     {
+        // The extra mode (3) has no layout row of its own and shows the hard one.
+        int layout = Mathf.Min(difficulty, 2);
         //变换难度图的xPos
-        difficultyIcons[0].localPosition = Vector3.MoveTowards(difficultyIcons[0].localPosition, new Vector3(difficultyXPos[difficulty].x, difficultyIcons[0].localPosition.y, difficultyIcons[0].localPosition.z), Mathf.Abs(difficultyIcons[0].localPosition.x - difficultyXPos[difficulty].x) / tempTransSPD * Time.deltaTime);
+        difficultyIcons[0].localPosition = Vector3.MoveTowards(difficultyIcons[0].localPosition, new Vector3(difficultyXPos[layout].x, difficultyIcons[0].localPosition.y, difficultyIcons[0].localPosition.z), Mathf.Abs(difficultyIcons[0].localPosition.x - difficultyXPos[layout].x) / tempTransSPD * Time.deltaTime);
         // Icon 1 reads its target from .y and icon 2 from .z of the same row, because each row
         // packs all three icons' x values.
-        difficultyIcons[1].localPosition = Vector3.MoveTowards(difficultyIcons[1].localPosition, new Vector3(difficultyXPos[difficulty].y, difficultyIcons[1].localPosition.y, difficultyIcons[1].localPosition.z), Mathf.Abs(difficultyIcons[1].localPosition.x - difficultyXPos[difficulty].y) / tempTransSPD * Time.deltaTime);
-        difficultyIcons[2].localPosition = Vector3.MoveTowards(difficultyIcons[2].localPosition, new Vector3(difficultyXPos[difficulty].z, difficultyIcons[2].localPosition.y, difficultyIcons[2].localPosition.z), Mathf.Abs(difficultyIcons[2].localPosition.x - difficultyXPos[difficulty].z) / tempTransSPD * Time.deltaTime);
+        difficultyIcons[1].localPosition = Vector3.MoveTowards(difficultyIcons[1].localPosition, new Vector3(difficultyXPos[layout].y, difficultyIcons[1].localPosition.y, difficultyIcons[1].localPosition.z), Mathf.Abs(difficultyIcons[1].localPosition.x - difficultyXPos[layout].y) / tempTransSPD * Time.deltaTime);
+        difficultyIcons[2].localPosition = Vector3.MoveTowards(difficultyIcons[2].localPosition, new Vector3(difficultyXPos[layout].z, difficultyIcons[2].localPosition.y, difficultyIcons[2].localPosition.z), Mathf.Abs(difficultyIcons[2].localPosition.x - difficultyXPos[layout].z) / tempTransSPD * Time.deltaTime);
 
         //调整难度框的xDelta
         for (int i = 0; i < 3; i++)
         {
-            if(i == difficulty)
+            if(i == layout)
             {
                 // 290.1 sits just above the target width of 290, so the step never reaches zero
                 // and the frame finishes growing. A larger target width needs this constant raised
@@ -179,7 +184,7 @@ public class diffChoiceForNetwork : MonoBehaviour
                 }
             } 
         }
-        else if (difficulty == 2)  //hard
+        else if (layout == 2)  //hard
         {
             for (int i = 0; i < 3; i++)
             {

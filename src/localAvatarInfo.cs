@@ -35,7 +35,8 @@ public class localAvatarInfo : MonoBehaviour
 		// after that.
 		if (lobbyMainMenu == null) 
 		{
-			lobbyMainMenu = GameObject.Find ("MainPanel").GetComponent<LobbyMainMenu> ();
+			if (GameObject.Find ("MainPanel") != null)
+				lobbyMainMenu = GameObject.Find ("MainPanel").GetComponent<LobbyMainMenu> ();
 		} 
 		else
 		{

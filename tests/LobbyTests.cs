@@ -244,6 +244,9 @@ public class LobbyTests : GameTest
 		Assert.Equal(2 * 4 + 3, playerData.tempSerial);
 		d.OnChangeDiff(0); // ignored in the extra mode
 		Assert.Equal(3, d.difficulty);
+		Run(2f); // shown on the hard layout, the hard icon selected
+		Assert.Equal(new object[] { 10f, d.difficultySprites[5] }, new object[] { (float)Math.Round(d.difficultyIcons[1].localPosition.x), d.difficultyIcons[2].GetComponent<Image>().sprite });
+		Assert.InRange(d.difficultyIcons[2].FindChild("myframe").GetComponent<RectTransform>().sizeDelta.x, 289f, 290f);
 		d.OnChangeDiff(3);
 		Assert.Equal(2, d.difficulty);
 		Assert.Equal(new[] { d.SEs[0], d.SEs[1], d.SEs[2] }, Engine.OneShots);
@@ -251,6 +254,28 @@ public class LobbyTests : GameTest
 		l.menu.mysongSerial = 4;
 		Run(0.1f);
 		Assert.Equal(4 * 4 + 2, playerData.tempSerial);
+
+		// A lobby song without the extra mode drops it back to hard; the other buttons work again.
+		Vars.mNMEnabled[4] = true;
+		d.OnChangeDiff(3);
+		l.menu.mysongSerial = 5;
+		Run(0.1f);
+		d.OnChangeDiff(1);
+		Assert.Equal(5 * 4 + 1, playerData.tempSerial);
+	}
+
+	[Fact]
+	public void LobbyPiecesWaitForThePanelAndThePickerAnimatesMeanwhile()
+	{
+		playerData.tempSerial = 1;
+		Lobby l = BuildLobby(1);
+		l.menu.gameObject.SetActive(false); // not there yet: Find does not see it
+		Run(1f);
+		Assert.Empty(Engine.Errors);
+		Assert.True(l.diff.difficultyIcons[1].FindChild("myframe").GetComponent<RectTransform>().sizeDelta.x > 280f);
+		l.menu.gameObject.SetActive(true);
+		Run(0.1f);
+		Assert.Equal(new object[] { l.menu, l.menu, true }, new object[] { l.avatars.lobbyMainMenu, l.local.lobbyMainMenu, l.diff.songNameCanvas.activeSelf });
 	}
 
 	static GameObject Bullet(Vector3 at, Vector3 direction)

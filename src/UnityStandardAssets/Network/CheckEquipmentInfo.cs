@@ -42,11 +42,10 @@ namespace UnityStandardAssets.Network{
 		// Update is called once per frame
 		void Update () {
 
-			// The lobby panel is looked up by name until found; Find returning null would throw
-			// here.
+			// The lobby panel is looked up by name until found.
 			if(!lobbyMainMenu)
 			{
-				if(GameObject.Find("MainPanel").GetComponent<LobbyMainMenu>())
+				if(GameObject.Find("MainPanel"))
 				{
 					lobbyMainMenu = GameObject.Find("MainPanel").GetComponent<LobbyMainMenu>();
 				}
