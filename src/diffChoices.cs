@@ -65,14 +65,16 @@ public class diffChoices : MonoBehaviour {
 	}
 
 	void checkDifficulty(){
+		// The extra mode (3) has no layout row of its own and shows the hard one.
+		int layout = Mathf.Min(difficulty, 2);
 		//变换难度图的xPos
-		difficultyIcons [0].localPosition = Vector3.MoveTowards (difficultyIcons [0].localPosition, new Vector3 (difficultyXPos [difficulty].x, difficultyIcons [0].localPosition.y, difficultyIcons [0].localPosition.z), Mathf.Abs (difficultyIcons [0].localPosition.x - difficultyXPos [difficulty].x) / tempTransSPD * Time.deltaTime);
-		difficultyIcons [1].localPosition = Vector3.MoveTowards (difficultyIcons [1].localPosition, new Vector3 (difficultyXPos [difficulty].y, difficultyIcons [1].localPosition.y, difficultyIcons [1].localPosition.z), Mathf.Abs (difficultyIcons [1].localPosition.x - difficultyXPos [difficulty].y) / tempTransSPD * Time.deltaTime);
-		difficultyIcons [2].localPosition = Vector3.MoveTowards (difficultyIcons [2].localPosition, new Vector3 (difficultyXPos [difficulty].z, difficultyIcons [2].localPosition.y, difficultyIcons [2].localPosition.z), Mathf.Abs (difficultyIcons [2].localPosition.x - difficultyXPos [difficulty].z) / tempTransSPD * Time.deltaTime);
+		difficultyIcons [0].localPosition = Vector3.MoveTowards (difficultyIcons [0].localPosition, new Vector3 (difficultyXPos [layout].x, difficultyIcons [0].localPosition.y, difficultyIcons [0].localPosition.z), Mathf.Abs (difficultyIcons [0].localPosition.x - difficultyXPos [layout].x) / tempTransSPD * Time.deltaTime);
+		difficultyIcons [1].localPosition = Vector3.MoveTowards (difficultyIcons [1].localPosition, new Vector3 (difficultyXPos [layout].y, difficultyIcons [1].localPosition.y, difficultyIcons [1].localPosition.z), Mathf.Abs (difficultyIcons [1].localPosition.x - difficultyXPos [layout].y) / tempTransSPD * Time.deltaTime);
+		difficultyIcons [2].localPosition = Vector3.MoveTowards (difficultyIcons [2].localPosition, new Vector3 (difficultyXPos [layout].z, difficultyIcons [2].localPosition.y, difficultyIcons [2].localPosition.z), Mathf.Abs (difficultyIcons [2].localPosition.x - difficultyXPos [layout].z) / tempTransSPD * Time.deltaTime);
 
 		//调整难度框的xDelta
 		for (int i = 0; i < 3; i++) {
-			if (i == difficulty) {
+			if (i == layout) {
 				// The constant 286 equals the target width, so the grow step shrinks to zero as
 				// the width nears 286 and the frame approaches it ever more slowly without quite
 				// landing on it. Keep the constant and the difficultyXPos[3].y value in step.
@@ -125,7 +127,7 @@ public class diffChoices : MonoBehaviour {
 					difficultyIcons[i].GetComponent<Image>().fillAmount = 1;
 				}
 			} 
-		} else if (difficulty == 2) { //hard
+		} else if (layout == 2) { //hard
 			for (int i = 0; i < 3; i++) {
 				if (i == 2) {
 					// Subtracting -18 adds 18 back, which keeps the step measuring the gap to the

@@ -328,6 +328,8 @@ public class SongBookTests : GameTest
 		Run(0.5f);
 		Assert.True(P(book.page01).NMIcon.enabled);
 		Assert.True(P(book.page01).NMBGP.transform.GetChild(0).GetComponent<SpriteRenderer>().color.a >= 1f);
+		// The picker shows the hard layout, the hard icon selected.
+		Assert.Equal((true, diff.difficultySprites[5]), (diff.difficultyIcons[2].localPosition.x > 300, diff.difficultyIcons[2].GetComponent<Image>().sprite));
 		// In nightmare the other difficulties and the page turns are held.
 		diff.OnChangeDiff(0);
 		Click(6.5f, 0f);
