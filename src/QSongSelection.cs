@@ -221,8 +221,8 @@ public class QSongSelection : MonoBehaviour {
 
 				if (deltaPosX >= 0f) {
 
-					// Rounds to the nearest tag in both directions and then clamps to the range -5
-					// to 0. For example deltaPosX -310 with an interval of 200 gives -2.
+					// Rounds to the nearest tag in both directions and then clamps to the range of
+					// the unlocked songs. For example deltaPosX -310 with an interval of 200 gives -2.
 					tempSerial = (int)(deltaPosX / tagsInterval + 0.5f);
 
 				} else {
@@ -235,9 +235,9 @@ public class QSongSelection : MonoBehaviour {
 
 					tempSerial = 0;
 
-				} else if (tempSerial < -5) {
+				} else if (tempSerial < 1 - maxSerial) {
 
-					tempSerial = -5;
+					tempSerial = 1 - maxSerial;
 
 				}
 

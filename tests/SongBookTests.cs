@@ -290,6 +290,10 @@ public class SongBookTests : GameTest
 			Mouse(8.8f - 2.2f * i, -3f, true);
 		Mouse(-8.8f, -3f, false);
 		Assert.Equal((33, 8), (playerData.tempSerial, P(book.page02).mySongSerial));
+		// Its strip settles there, not back on the sixth song.
+		float x = picker.tagLeader.transform.localPosition.x;
+		Run(0.2f);
+		Assert.True(picker.tagLeader.transform.localPosition.x < x);
 	}
 
 	[Fact]
