@@ -357,6 +357,7 @@ public class CollectionsPageManager : MonoBehaviour {
 			if(songAccessed[countrySerial*3]){
 				for(int i=0;i<2;i++){
 					if(Vars.equipmentAchieved[countrySerial*2+i]){
+						equipsInPhase2[i].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = false;
 						if(Mathf.Abs(mousePos.x-equipsInPhase2[i].transform.position.x)<0.7){
 							if(Mathf.Abs(mousePos.y-equipsInPhase2[i].transform.position.y)<0.7){
 								equipsInPhase2[i].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled = true;

@@ -174,7 +174,7 @@ public class Page_Info : MonoBehaviour {
 
 			NMIcon.enabled = false;
 
-			for (int i = 0; i < 3; i++) {
+			for (int i = 0; i < 5; i++) {
 
 				NMBGP.transform.GetChild (i).GetComponent<SpriteRenderer> ().color = new Color (1f, 1f, 1f, 0f);
 

@@ -63,9 +63,10 @@ public class Song_List_Manager : MonoBehaviour {
                 pressedPlay = true;
                 startGame();
             }
-            // Back-button hit box. Nothing guards it from repeats, so every click inside it starts
-            // another async load.
-            if (mousePos.x > 7.2f && mousePos.x < 8.7f && mousePos.y < 4.6f && mousePos.y > 3.2f) {
+            // Back-button hit box. It shares pressedPlay, so only the first click that leaves the
+            // scene starts a load.
+            if (mousePos.x > 7.2f && mousePos.x < 8.7f && mousePos.y < 4.6f && mousePos.y > 3.2f && !pressedPlay) {
+                pressedPlay = true;
                 returnToMainList();
             }
 
