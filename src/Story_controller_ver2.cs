@@ -84,7 +84,7 @@ public class Story_controller_ver2 : MonoBehaviour {
     void Update () {
         // In dialogue, the first tap while text is still typing shows the whole line at once, and
         // the next tap moves on to the next line.
-        if (Input.GetMouseButtonDown(0)&&sType!=scriptType.Story)
+        if (Input.GetMouseButtonDown(0)&&sType==scriptType.Dialog)
         {
             IsPlaying = true;
             WaitingMark.SetActive(false);
@@ -177,7 +177,9 @@ public class Story_controller_ver2 : MonoBehaviour {
         }
         else
         {
-            // With no children left, the screen fades out and the next scene loads after 1 second.
+            // With no children left, the screen fades out and the next scene loads after 1 second;
+            // playback stops so the fade starts once.
+            IsPlaying = false;
             Mask.GetComponent<Animator>().Play("FadeOut");
             Invoke("LoadScene", 1f);
         }
@@ -221,10 +223,10 @@ public class Story_controller_ver2 : MonoBehaviour {
             // Splits the action time evenly over its texts: with 3 texts, lerpTime 0.5 gives
             // floor(0.5/0.333) = 1, the second text.
             storyTextCount = Mathf.FloorToInt(lerpTime / (1f / SI.storyEvent[currentAction].storyTexts.Length));
-            // At exactly lerpTime 1 the index would equal Length, so it is clamped to the last
+            // From lerpTime 1 the index would reach Length or more, so it is clamped to the last
             // text.
-            if (storyTextCount == SI.storyEvent[currentAction].storyTexts.Length)
-                storyTextCount -= 1;
+            if (storyTextCount >= SI.storyEvent[currentAction].storyTexts.Length)
+                storyTextCount = SI.storyEvent[currentAction].storyTexts.Length - 1;
         }
     }
     /// <summary>
