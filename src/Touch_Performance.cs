@@ -46,7 +46,7 @@ public class Touch_Performance : MonoBehaviour
                 {
                     holdEffects[Input.GetTouch(i).fingerId].transform.position = v3;
                 }
-                else if (Input.GetTouch(i).phase == TouchPhase.Ended)
+                else if (Input.GetTouch(i).phase == TouchPhase.Ended || Input.GetTouch(i).phase == TouchPhase.Canceled)
                 {
                     // Zero lifetime stops new particles from lasting, and the self-destruct
                     // component removes the effect.

@@ -27,7 +27,7 @@ public class button_Play : MonoBehaviour
 			return;
 
 		touchCount = Input.touchCount;
-		// A far-off starting point so the first touch always counts as nearer and is picked.
+		// A far-off starting point; the first touch is always picked, so no index from an earlier frame stays.
 		mousePos = new Vector3(1000,1000,1000);
 		if (touchCount > 0)
 		{
@@ -35,7 +35,7 @@ public class button_Play : MonoBehaviour
 			for(int i = 0; i < touchCount; i++)
 			{
 				Vector3 tempMousePos = Camera.main.ScreenToWorldPoint (new Vector3 (Input.GetTouch (i).position.x, Input.GetTouch (i).position.y, 100f));
-				if(Vector3.Distance(mousePos, this.transform.position) > Vector3.Distance(tempMousePos, this.transform.position))
+				if(i == 0 || Vector3.Distance(mousePos, this.transform.position) > Vector3.Distance(tempMousePos, this.transform.position))
 				{
 					mousePos = tempMousePos;
 					touchID = i;

@@ -347,9 +347,9 @@ public class button_Transform : MonoBehaviour
 			{
 				if (Input.GetTouch (touchID).phase == TouchPhase.Moved || Input.GetTouch (touchID).phase == TouchPhase.Stationary) 
 				{
-					// 2/(x+y) is integer division, so limits 1 and 1 give a threshold of 1.1, and
-					// any larger sum gives 0.1.
-					if (enlargeProgress > 2 / (xTransformLimit + yTransformLimit) + 0.1f) {
+					// 2/(x+y) is the leader's progress as a single tile, so followers wait until it
+					// has been pulled 0.1 past that.
+					if (enlargeProgress > 2f / (xTransformLimit + yTransformLimit) + 0.1f) {
 						//not leader, start myTransForm
 						//set limitation to let me not enter the leader pic
 						if (mousePosOnMyRect.x - myLeader.myStartPos.x > -40f) {
@@ -461,10 +461,10 @@ public class button_Transform : MonoBehaviour
 										myRectTransform.sizeDelta = new Vector2 (myRectTransform.sizeDelta.x, 80);
 									}
 											
-									if (Mathf.Abs (myRectTransform.localPosition.y - mousePosOnMyRect.y) > 32f) {
+									if (Mathf.Abs (myRectTransform.localPosition.y - mousePosOnMyRect.y) * 2 > 32f) {
 										this.GetComponent<Image> ().color = new Color (1, 1, 1, (Mathf.Abs (myRectTransform.localPosition.y - mousePosOnMyRect.y) * 2 - 32f) / 48f * 0.14f + 0.86f);
-									} else if (Mathf.Abs (myRectTransform.localPosition.y - mousePosOnMyRect.y) < 32f && Mathf.Abs (myRectTransform.localPosition.y - mousePosOnMyRect.y) > 10f) {
-										this.GetComponent<Image> ().color = new Color (1, 1, 1, (Mathf.Abs (myRectTransform.localPosition.y - mousePosOnMyRect.y) * 2 - 20f) / 28f * 0.86f);
+									} else if (Mathf.Abs (myRectTransform.localPosition.y - mousePosOnMyRect.y) * 2 < 32f && Mathf.Abs (myRectTransform.localPosition.y - mousePosOnMyRect.y) > 10f) {
+										this.GetComponent<Image> ().color = new Color (1, 1, 1, (Mathf.Abs (myRectTransform.localPosition.y - mousePosOnMyRect.y) * 2 - 20f) / 12f * 0.86f);
 									} else {
 										this.GetComponent<Image> ().color = new Color (1, 1, 1, 0);
 									}

@@ -223,24 +223,24 @@ public class button_Transform02 : MonoBehaviour {
 					AvatarRectTransform.sizeDelta = new Vector2 (AvatarRectTransform.sizeDelta.x, yTransformLimit*80);
 				}
 
-				// Keeps the center within (n-1) cells minus half a cell of the start. This matches
+				// Keeps the center within half a cell per extra cell of the start. This matches
 				// the capped size.
-				if (AvatarRectTransform.localPosition.y > myStartPos.y + 80 * (yTransformLimit-1) - 40f) {
-					AvatarRectTransform.localPosition = new Vector3(AvatarRectTransform.localPosition.x, myStartPos.y + 80 * (yTransformLimit-1) - 40f, 0f);
+				if (AvatarRectTransform.localPosition.y > myStartPos.y + 40 * (yTransformLimit-1)) {
+					AvatarRectTransform.localPosition = new Vector3(AvatarRectTransform.localPosition.x, myStartPos.y + 40 * (yTransformLimit-1), 0f);
 				}
-				if (AvatarRectTransform.localPosition.y < myStartPos.y - 80 * (yTransformLimit-1) + 40f) {
-					AvatarRectTransform.localPosition = new Vector3(AvatarRectTransform.localPosition.x, myStartPos.y - 80 * (yTransformLimit-1) + 40f, 0f);
+				if (AvatarRectTransform.localPosition.y < myStartPos.y - 40 * (yTransformLimit-1)) {
+					AvatarRectTransform.localPosition = new Vector3(AvatarRectTransform.localPosition.x, myStartPos.y - 40 * (yTransformLimit-1), 0f);
 				}
-				if (AvatarRectTransform.localPosition.x > myStartPos.x + 80 * (xTransformLimit-1) - 40f) {
-					AvatarRectTransform.localPosition = new Vector3(myStartPos.x + 80 * (xTransformLimit-1) - 40f, AvatarRectTransform.localPosition.y, 0f);
+				if (AvatarRectTransform.localPosition.x > myStartPos.x + 40 * (xTransformLimit-1)) {
+					AvatarRectTransform.localPosition = new Vector3(myStartPos.x + 40 * (xTransformLimit-1), AvatarRectTransform.localPosition.y, 0f);
 				}
-				if (AvatarRectTransform.localPosition.x < myStartPos.x - 80 * (xTransformLimit-1) + 40f) {
-					AvatarRectTransform.localPosition = new Vector3(myStartPos.x - 80 * (xTransformLimit-1) + 40f, AvatarRectTransform.localPosition.y, 0f);
+				if (AvatarRectTransform.localPosition.x < myStartPos.x - 40 * (xTransformLimit-1)) {
+					AvatarRectTransform.localPosition = new Vector3(myStartPos.x - 40 * (xTransformLimit-1), AvatarRectTransform.localPosition.y, 0f);
 				}
 
 				enlargeProgress = (AvatarRectTransform.sizeDelta.x + AvatarRectTransform.sizeDelta.y) / 80 / (xTransformLimit + yTransformLimit);
 			
-			} else if (Input.GetMouseButton (0) && enlargeProgress > 2/(xTransformLimit+yTransformLimit) + 0.1f) {
+			} else if (Input.GetMouseButton (0) && enlargeProgress > 2f/(xTransformLimit+yTransformLimit) + 0.1f) {
 
 				// leftRange, rightRange, upperRange and bottomRange count how many 40-unit steps
 				// the mouse lies from the avatar center on each side. Each stays at 5 beyond 240.
@@ -374,12 +374,11 @@ public class button_Transform02 : MonoBehaviour {
 							myRectTransform.localPosition = myStartPos;
 							myRectTransform.sizeDelta = new Vector2(myRectTransform.sizeDelta.x, 80f);
 						}
-						// Unlike the x branch above, these bounds are not doubled before
-						// comparison.
-						if(Mathf.Abs(myRectTransform.localPosition.y - mousePosOnMyRect.y) > 32f){
+						// As in the x branch above, the visible height is twice the distance.
+						if(Mathf.Abs(myRectTransform.localPosition.y - mousePosOnMyRect.y) * 2 > 32f){
 							GetComponent<Image> ().color = new Color(1f, 1f, 1f, (Mathf.Abs(myRectTransform.localPosition.y - mousePosOnMyRect.y) * 2f - 32f) / (80-32) * 0.14f + 0.86f);
-						} else if(Mathf.Abs(myRectTransform.localPosition.y - mousePosOnMyRect.y) < 32f && Mathf.Abs(myRectTransform.localPosition.y - mousePosOnMyRect.y) > 10f){
-							GetComponent<Image> ().color = new Color(1f, 1f, 1f, (Mathf.Abs(myRectTransform.localPosition.y - mousePosOnMyRect.y) * 2f - 20f) / 28f * 0.86f);
+						} else if(Mathf.Abs(myRectTransform.localPosition.y - mousePosOnMyRect.y) * 2 < 32f && Mathf.Abs(myRectTransform.localPosition.y - mousePosOnMyRect.y) > 10f){
+							GetComponent<Image> ().color = new Color(1f, 1f, 1f, (Mathf.Abs(myRectTransform.localPosition.y - mousePosOnMyRect.y) * 2f - 20f) / (32-20) * 0.86f);
 						} else {
 							GetComponent<Image> ().color = new Color(1f, 1f, 1f, 0f);
 						}

@@ -34,7 +34,7 @@ public class multiTapNote_Behavior : MonoBehaviour {
 	Vector2 myPosOnMyRect;
 	int touchCount;
 	int touchID;
-	Vector2 mousePos;
+	Vector3 mousePos;
 	Vector2 myNoteSize;
 	// Use this for initialization
 	void Start () {

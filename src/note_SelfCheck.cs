@@ -140,6 +140,7 @@ public class note_SelfCheck : MonoBehaviour {
 						// touchID indexes this frame's touches: once an earlier finger lifts, the hold's finger is a lower one.
 						if ((touchID = Mathf.Min (touchID, Input.touchCount - 1)) >= 0) {
 								if (Input.GetTouch (touchID).phase == TouchPhase.Moved || Input.GetTouch (touchID).phase == TouchPhase.Stationary) {
+										mousePos = Camera.main.ScreenToWorldPoint (new Vector3 (Input.GetTouch (touchID).position.x, Input.GetTouch (touchID).position.y, 100));
 										// Hold box is the full note size, wider than the 0.75 used
 										// for the first tap.
 										if (Mathf.Abs(mousePos.x - this.transform.position.x) < this.GetComponent<NoteBehavior> ().xSize) {

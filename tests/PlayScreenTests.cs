@@ -475,6 +475,12 @@ public class PlayScreenTests : GameTest
 		Click(PauseBox);
 		Run(3f);
 		Assert.Same(up, b.sprite);
+
+		// At a pixel position (a screen-space canvas) only touch 1 is nearer than the far-off start; then it lifts.
+		b.transform.position = new Vector3(750f, 750f, 0f);
+		Frame(TouchAt(0, new Vector3(-5f, -5f, 0f), TouchPhase.Moved), TouchAt(1, new Vector3(5f, 5f, 0f), TouchPhase.Began));
+		Frame(TouchAt(0, new Vector3(-5f, -5f, 0f), TouchPhase.Moved));
+		Assert.Same(up, b.sprite);
 	}
 
 	[Fact]
