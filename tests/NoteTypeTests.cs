@@ -220,7 +220,7 @@ public class NoteTypeTests : GameTest
 		Play(false);
 		Camera.main.transform.position = Vector3.zero; // the board 100 units before the camera, at z 100
 		board.canvas.transform.position = new Vector3(0, 0, 100);
-		multiTapNote_Behavior note = MultiTap(10, 1, true);
+		MultiTap(10, 1, true);
 		float[] before = Grades();
 		Frames(38);
 		Frame(At(Cell(10), TouchPhase.Began, 0), At(Cell(0), TouchPhase.Stationary, 1));
