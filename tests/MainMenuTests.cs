@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-/// <summary>Jobs 13-16 (Main_List: menu, settings, outfits, collections; the viewer) and two of 23.</summary>
+/// <summary>The Main_List menu, settings, outfits, collections and the viewer, with the gyro camera and the cheat counter.</summary>
 public class MainMenuTests : GameTest
 {
 	const float Dt = 1f / 60f;

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 8-9: the pause with its play menu, and the pieces of the play screen around the board.</summary>
+/// <summary>The pause with its play menu, and the pieces of the play screen around the board.</summary>
 public class PlayScreenTests : GameTest
 {
 	static readonly Vector3 PauseBox = new Vector3(8.5f, 4.4f, 0f);

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 10-12: the song book (Book_Usage2 and its parts), the results screen and the older song list.</summary>
+/// <summary>The song book (Book_Usage2 and its parts), the results screen and the older song list.</summary>
 public class SongBookTests : GameTest
 {
 	[Fact]

@@ -7,7 +7,7 @@ using Xunit;
 using Fade = DialogInfo.FadeType;
 using Side = DialogInfo.CPosition;
 
-/// <summary>Jobs 17-19 (story, tutorial, loading and title) and showFPS and TextBehavior of job 23.</summary>
+/// <summary>The story, tutorial, loading and title scenes, with showFPS and TextBehavior.</summary>
 public class StoryTests : GameTest
 {
 	// ---- the host's part: input and frames ----
