@@ -42,7 +42,7 @@ public class Book_Anim_MList : MonoBehaviour {
         mousePos = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, myAvatar.transform.position.z - Camera.main.transform.position.z));
         GetComponent<AudioSource>().volume = Vars.soundEffect;
 
-        if ((string)Application.loadedLevelName == "Main_List")
+        if (Application.loadedLevelName == "Main_List")
         {
 
             if (selectedBook == 1)

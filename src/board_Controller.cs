@@ -108,7 +108,7 @@ public class board_Controller : MonoBehaviour {
 
 			string[] setnote = str [tmp].Split (',');
 			for (int i =0; i < setnote.Length; i ++) {
-				notes [n, i] = int.Parse (setnote [i].ToString ());
+				notes [n, i] = int.Parse (setnote [i]);
 			}
 
 			// Taps, holds and board resets (types 1, 2 and 5) are each worth 1000. Types 3, 4 and

@@ -30,14 +30,14 @@ public class myNetworkInfo : NetworkBehaviour
 			// the server updates player2Score.
 			if (isServer) 
 			{
-				myNTCanvasInfo.player1Score = (float)Score.score;
+				myNTCanvasInfo.player1Score = Score.score;
 
 			}
 			else if(isLocalPlayer)
 			{
-				myNTCanvasInfo.player2Score = (float)Score.score;
+				myNTCanvasInfo.player2Score = Score.score;
 				// Sent every frame while connected.
-				CmdRefreshScore ((float)Score.score);
+				CmdRefreshScore (Score.score);
 			}
 		}
 	}

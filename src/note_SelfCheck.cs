@@ -114,7 +114,7 @@ public class note_SelfCheck : MonoBehaviour {
 				}
 				
 				// No tap by 0.35 s past due counts as a miss, once only.
-				if (timeCnt > (float) noteSPD / 1000 + 0.35f && !missed && !pressed) {
+				if (timeCnt > noteSPD / 1000 + 0.35f && !missed && !pressed) {
 						missed = true;
 						Instantiate (gradeAside [3], new Vector3 (-8, 1, 0), transform.rotation);
 						Score.grade [3] += 1;
@@ -123,7 +123,7 @@ public class note_SelfCheck : MonoBehaviour {
 				}
 				
 				// Hides the line and middle images 0.32 s past due, before the miss check fires.
-				if (timeCnt > (float) noteSPD / 1000 + 0.32f && !passed) {
+				if (timeCnt > noteSPD / 1000 + 0.32f && !passed) {
 						passed = true;
 						noteLine.gameObject.GetComponent<UnityEngine.UI.Image>().enabled = false;
 						noteMiddle.gameObject.GetComponent<UnityEngine.UI.Image>().enabled = false;

@@ -129,14 +129,14 @@ public class slideNote_SelfCheck : MonoBehaviour {
 			noteMiddle.gameObject.GetComponent<UnityEngine.UI.Image>().enabled = false;
 			// Enough stay time gives the top grade.
 			if (totalStayTime > targetTotalStayTime && timeCnt < 10) {
-				GameObject tempG = (GameObject)Instantiate (grade [0], transform.position, transform.rotation);
+				Instantiate (grade [0], transform.position, transform.rotation);
 				Instantiate (gradeAside [0], new Vector3 (-8, 1, 0), transform.rotation);
 					Score.grade [0] += 1;
 					Score.score += 1000;
 					Score.tempCombo += 1;
 				GameObject.FindGameObjectWithTag("perfectSE").GetComponent<BypassAudioSource>().Play ();
 			} else if (timeCnt > noteSpeed + 0.32f && totalStayTime > 0 && timeCnt < 10) {
-				GameObject tempG = (GameObject)Instantiate (grade [1], transform.position, transform.rotation);
+				Instantiate (grade [1], transform.position, transform.rotation);
 				Instantiate (gradeAside [1], new Vector3 (-8, 1, 0), transform.rotation);
 				Score.grade [1] += 1;
 				Score.score += 700;
