@@ -56,8 +56,8 @@ public class Book_Usage : MonoBehaviour
                 page16.GetComponent<SkinnedMeshRenderer>().material = lastPage;
                 page17.GetComponent<SkinnedMeshRenderer>().material = nextPage;
 
-                GetComponent<Animation>().GetComponent<Animation>()["page_down"].speed = 1f;
-                GetComponent<Animation>().GetComponent<Animation>()["page_down"].time = 0;
+                GetComponent<Animation>()["page_down"].speed = 1f;
+                GetComponent<Animation>()["page_down"].time = 0;
                 GetComponent<Animation>().Play("page_down");
 
             }
@@ -79,8 +79,8 @@ public class Book_Usage : MonoBehaviour
 
                 // Left arrow plays the same clip backward from its end, with the materials
                 // assigned the other way around.
-                GetComponent<Animation>().GetComponent<Animation>()["page_down"].speed = -1f;
-                GetComponent<Animation>().GetComponent<Animation>()["page_down"].time = GetComponent<Animation>().GetComponent<Animation>()["page_down"].clip.length;
+                GetComponent<Animation>()["page_down"].speed = -1f;
+                GetComponent<Animation>()["page_down"].time = GetComponent<Animation>()["page_down"].clip.length;
                 GetComponent<Animation>().Play("page_down");
                 Debug.Log(2);
 
@@ -117,7 +117,7 @@ public class Book_Usage : MonoBehaviour
             {
                 // Plays only when the turn is forward, or when a backward turn is nearly back at
                 // its start, and only once per page, since shownMusic is reset on every turn.
-                if ((GetComponent<Animation>().GetComponent<Animation>()["page_down"].normalizedTime < 0.1 && GetComponent<Animation>().GetComponent<Animation>()["page_down"].speed == -1) || GetComponent<Animation>().GetComponent<Animation>()["page_down"].speed == 1)
+                if ((GetComponent<Animation>()["page_down"].normalizedTime < 0.1 && GetComponent<Animation>()["page_down"].speed == -1) || GetComponent<Animation>()["page_down"].speed == 1)
                 {
                     shownMusic = true;
                     GetComponent<AudioSource>().clip = theSongs[1];
@@ -129,7 +129,7 @@ public class Book_Usage : MonoBehaviour
         {
             if (!shownMusic)
             {
-                if ((GetComponent<Animation>().GetComponent<Animation>()["page_down"].normalizedTime < 0.1 && GetComponent<Animation>().GetComponent<Animation>()["page_down"].speed == -1) || GetComponent<Animation>().GetComponent<Animation>()["page_down"].speed == 1)
+                if ((GetComponent<Animation>()["page_down"].normalizedTime < 0.1 && GetComponent<Animation>()["page_down"].speed == -1) || GetComponent<Animation>()["page_down"].speed == 1)
                 {
                     shownMusic = true;
                     GetComponent<AudioSource>().clip = theSongs[0];

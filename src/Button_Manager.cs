@@ -47,7 +47,7 @@ public class Button_Manager : MonoBehaviour {
 
     public Text birdText;
 
-    public float angle = 3.1415927f;
+    public float angle = Mathf.PI;
 
 	// Use this for initialization
 	void Start () {
@@ -245,7 +245,7 @@ public class Button_Manager : MonoBehaviour {
             }
 
             if (isSelectingEquipment == 0)
-                angle = 3.1415927f;
+                angle = Mathf.PI;
 
             // A closed board rests at y 18, off screen.
             settingBoard.transform.position = Vector3.Lerp(settingBoard.transform.position, new Vector3(settingBoard.transform.position.x, 18f, settingBoard.transform.position.z), Time.deltaTime * 4f);
@@ -276,7 +276,7 @@ public class Button_Manager : MonoBehaviour {
             }
 
             if (isSetting == 0)
-                angle = 3.1415927f;
+                angle = Mathf.PI;
 
             equipmentBoard.transform.position = Vector3.Lerp(equipmentBoard.transform.position, new Vector3(equipmentBoard.transform.position.x, 18, equipmentBoard.transform.position.z), Time.deltaTime * 4f);
         }

@@ -5,9 +5,9 @@ public class TimeOut : MonoBehaviour
     #region reference
     public board_Controller bC;
     /// <summary>
-    /// This is a constant false, so the game starts unpaused with 0. 1 means paused.
+    /// 0 while playing, 1 while paused; the game starts unpaused.
     /// </summary>
-    public int paused = false ? 1 : 0;
+    public int paused = 0;
     Vector3 mousePos;
 
     public SpriteRenderer myMask;
