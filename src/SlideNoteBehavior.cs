@@ -14,7 +14,7 @@ public class SlideNoteBehavior : MonoBehaviour {
     int[] moveDirection = new int[100];
     public float milisecondsPerBeat;
     float checkBeat;
-    GameObject myAvatar;
+    GameObject noteLine;
     float noteSpd;
     public GameObject myPrompt, mySubPrompt;
     public GameObject myCanvas;
@@ -25,7 +25,7 @@ public class SlideNoteBehavior : MonoBehaviour {
         // Start.
         moveTarget[0] = transform.localPosition;
         gameTimeOut = GameObject.FindGameObjectWithTag("timeOut").GetComponent<TimeOut>();
-        myAvatar = transform.FindChild("NoteLine").gameObject;
+        noteLine = transform.FindChild("NoteLine").gameObject;
 
         myCanvas = GameObject.Find("boardCanvas");
     }

@@ -249,20 +249,20 @@ public class Story_controller_ver2 : MonoBehaviour {
             CNameRight.transform.parent.gameObject.SetActive(false);
             CNameLeft.transform.parent.gameObject.SetActive(true);
             CNameLeft.text = DI.dialogEvent[currentAction].Characters[0].cName;
-            RectTransform _tmp1 = CNameLeft.transform.parent.gameObject.GetComponent<RectTransform>();
+            RectTransform leftNamePlate = CNameLeft.transform.parent.gameObject.GetComponent<RectTransform>();
             // Widens the plate by 56 per extra character: a 3-letter name gives -1572 + 2*56 =
             // -1460.
-            float pos1 = -1572 + (CNameLeft.text.Length - 1) *56;
-            _tmp1.offsetMax = new Vector2(pos1, CNameLeft.transform.parent.gameObject.GetComponent<RectTransform>().offsetMax.y);
+            float leftPlateEnd = -1572 + (CNameLeft.text.Length - 1) *56;
+            leftNamePlate.offsetMax = new Vector2(leftPlateEnd, CNameLeft.transform.parent.gameObject.GetComponent<RectTransform>().offsetMax.y);
         }
         else
         {
             CNameLeft.transform.parent.gameObject.SetActive(false);
             CNameRight.transform.parent.gameObject.SetActive(true);
             CNameRight.text = DI.dialogEvent[currentAction].Characters[0].cName;
-            RectTransform _tmp2 = CNameRight.transform.parent.gameObject.GetComponent<RectTransform>();
-            float pos2 = 1572 - (CNameRight.text.Length - 1) * 56;
-            _tmp2.offsetMin = new Vector2(pos2, CNameRight.transform.parent.gameObject.GetComponent<RectTransform>().offsetMin.y);
+            RectTransform rightNamePlate = CNameRight.transform.parent.gameObject.GetComponent<RectTransform>();
+            float rightPlateStart = 1572 - (CNameRight.text.Length - 1) * 56;
+            rightNamePlate.offsetMin = new Vector2(rightPlateStart, CNameRight.transform.parent.gameObject.GetComponent<RectTransform>().offsetMin.y);
         }
 
         foreach (DialogInfo.CharacterInfo _cInfo in DI.dialogEvent[currentAction].Characters)

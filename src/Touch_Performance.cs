@@ -28,23 +28,23 @@ public class Touch_Performance : MonoBehaviour
 
             for (int i = 0; i < touchCount; i++)
             {
-                Vector3 v3;
+                Vector3 effectPos;
                 // z = 5 is the distance from the camera, so effects are placed 5 units in front of
                 // it.
-                v3 = myCamera.ScreenToWorldPoint(new Vector3(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y, 5));
+                effectPos = myCamera.ScreenToWorldPoint(new Vector3(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y, 5));
                 if (Input.GetTouch(i).phase == TouchPhase.Began)
                 {
                     // In the Game_Play scene only the hold effect is spawned, without the tap
                     // burst.
                     if (Application.loadedLevelName != "Game_Play")
                     {
-                        Instantiate(touch, v3, transform.rotation);
+                        Instantiate(touch, effectPos, transform.rotation);
                     }
-                    holdEffects[Input.GetTouch(i).fingerId] = Instantiate(hold, v3, transform.rotation) as GameObject;
+                    holdEffects[Input.GetTouch(i).fingerId] = Instantiate(hold, effectPos, transform.rotation) as GameObject;
                 }
                 else if (Input.GetTouch(i).phase == TouchPhase.Stationary || Input.GetTouch(i).phase == TouchPhase.Moved)
                 {
-                    holdEffects[Input.GetTouch(i).fingerId].transform.position = v3;
+                    holdEffects[Input.GetTouch(i).fingerId].transform.position = effectPos;
                 }
                 else if (Input.GetTouch(i).phase == TouchPhase.Ended || Input.GetTouch(i).phase == TouchPhase.Canceled)
                 {
@@ -60,12 +60,12 @@ public class Touch_Performance : MonoBehaviour
         {
             if (Input.GetMouseButtonDown(0))
             {
-                Vector3 v3;
+                Vector3 effectPos;
 
-                v3 = myCamera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 5));
+                effectPos = myCamera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 5));
                 if (Application.loadedLevelName != "Game_Play")
                 {
-                    Instantiate(touch, v3, transform.rotation);
+                    Instantiate(touch, effectPos, transform.rotation);
                 }
             }
         }

@@ -48,7 +48,7 @@ public class board_Controller : MonoBehaviour {
 	TextAsset musicText;
 	public string sPath; //for loading a txt's path
 	public int noteLength; //note count
-	string[] str; //txt file for each lines
+	string[] lines; //txt file for each lines
 
 	string checkTime;
 
@@ -92,7 +92,7 @@ public class board_Controller : MonoBehaviour {
 
 	string boardSet;
 
-	IEnumerator LoadXML()
+	IEnumerator LoadChart()
 	{
 		Debug.Log(playerData.songs[playerData.tempSerial].mName + " length " + playerData.songs[playerData.tempSerial].mName.Length);
 		w = new WWW(sPath);
@@ -100,13 +100,11 @@ public class board_Controller : MonoBehaviour {
 		// Chart lines are read from index tempNote (14), so the first 14 lines are header. Each
 		// line holds comma-separated integers: column 0 is the note type, 1 the grid cell, 2 the
 		// time in ms, and the rest depend on the type.
-		str = w.text.Split('\n');
-		for(int n = 0 ;  n < noteLength ; n ++) //note xml
+		lines = w.text.Split('\n');
+		for(int n = 0 ;  n < noteLength ; n ++)
 		{
 
-			int tmp = tempNote + n ;
-
-			string[] setnote = str [tmp].Split (',');
+			string[] setnote = lines [tempNote + n].Split (',');
 			for (int i =0; i < setnote.Length; i ++) {
 				notes [n, i] = int.Parse (setnote [i]);
 			}
@@ -209,7 +207,7 @@ public class board_Controller : MonoBehaviour {
 			sPath = Application.streamingAssetsPath + "/" + playerData.songs[playerData.tempSerial].mName + "-nm.txt"; 
 		}
 
-		StartCoroutine (LoadXML ()); //not using pure xml
+		StartCoroutine (LoadChart ());
 
 	}
 
@@ -570,7 +568,7 @@ public class board_Controller : MonoBehaviour {
 					int targetSerial = 1;
 					int sumTarget = 7;
 
-					int tempi0 = notes[tempNote,sumTarget - 2];
+					int targetCount = notes[tempNote,sumTarget - 2];
 					int slideTarget = 1;
 					int slideCenter = notes[tempNote,1];
 
@@ -582,14 +580,14 @@ public class board_Controller : MonoBehaviour {
 						if (notes [tempNote, sumTarget] == 0) {
 							slideTargetSet = true ;
 						} else {
-							tempi0 += notes [tempNote, sumTarget];
+							targetCount += notes [tempNote, sumTarget];
 							targetSerial++;
 							sumTarget  += 2;
 						}
 					}
 
 					sumTarget = 5;
-					tempNote6.GetComponent<SlideNoteBehavior> ().maxTargetNum = tempi0 ;
+					tempNote6.GetComponent<SlideNoteBehavior> ().maxTargetNum = targetCount ;
 
 					for (int j = 0; j < targetSerial; j ++ ) {
 						for (int i =0; i < notes[tempNote,sumTarget]; i ++) {

@@ -9,7 +9,7 @@ using System;
 public class playerData : MonoBehaviour
 { 
 	private WWW w; //to read from .txt in StreamingAsset
-	private string[] str;
+	private string[] lines;
 	public static Vars.music[] songs;
 	private string[] names;
 	public static bool songSetReady = false;
@@ -40,31 +40,31 @@ public class playerData : MonoBehaviour
 			// Files are read one at a time through WWW so this works on Android, where streaming
 			// assets sit in a compressed package.
 			yield return w;
-			str = w.text.Split ('\n');
+			lines = w.text.Split ('\n');
 			// Each header line is "key:value"; lines 1, 2, 5, 9, 10 and 11 hold name, artist, BPM,
 			// board set, difficulty and level.
-			songs [i].mArtist = str [2].Split (':').GetValue (1).ToString();
-			songs [i].mBPM = int.Parse (str [5].Split (':').GetValue (1).ToString ());								
-			songs [i].mDiff = int.Parse (str [10].Split (':').GetValue (1).ToString ());
+			songs [i].mArtist = lines [2].Split (':').GetValue (1).ToString();
+			songs [i].mBPM = int.Parse (lines [5].Split (':').GetValue (1).ToString ());								
+			songs [i].mDiff = int.Parse (lines [10].Split (':').GetValue (1).ToString ());
 			
 			if(i < 40)
 			{
 				// Four entries per chapter give the prefix, so serial 9 becomes "03-".
-				songs [i].mName = "0" + (i/4 + 1).ToString() +"-" + str [1].Split (':').GetValue (1).ToString ();			
+				songs [i].mName = "0" + (i/4 + 1).ToString() +"-" + lines [1].Split (':').GetValue (1).ToString ();			
 			}
 			else
 			{
-				songs [i].mName = ((i-1)/3 + 1).ToString() +"-" + str [1].Split (':').GetValue (1).ToString ();			
+				songs [i].mName = ((i-1)/3 + 1).ToString() +"-" + lines [1].Split (':').GetValue (1).ToString ();			
 			}
 			// Trims the last character of the title line, left over from splitting on '\n' alone
 			// in CRLF files.
 			songs [i].mName = songs [i].mName.Substring(0,songs [i].mName.Length-1);
-			songs [i].mLevel = int.Parse (str [11].Split (':').GetValue (1).ToString ());
-			songs [i].mBoardSet = str [9].Split (':').GetValue (1).ToString ();
+			songs [i].mLevel = int.Parse (lines [11].Split (':').GetValue (1).ToString ());
+			songs [i].mBoardSet = lines [9].Split (':').GetValue (1).ToString ();
 			songs [i].mHighScore = 0;
 			songs [i].mMaxScore = 1;
 			// Chart lines follow the 14 header lines, so the rest count as notes.
-			songs [i].mNoteLength = str.Length - 14;
+			songs [i].mNoteLength = lines.Length - 14;
 
 		}
 		//DB 로드 완료됨을 알림
