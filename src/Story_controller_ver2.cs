@@ -253,7 +253,7 @@ public class Story_controller_ver2 : MonoBehaviour {
             // Widens the plate by 56 per extra character: a 3-letter name gives -1572 + 2*56 =
             // -1460.
             float leftPlateEnd = -1572 + (CNameLeft.text.Length - 1) *56;
-            leftNamePlate.offsetMax = new Vector2(leftPlateEnd, CNameLeft.transform.parent.gameObject.GetComponent<RectTransform>().offsetMax.y);
+            leftNamePlate.offsetMax = new Vector2(leftPlateEnd, leftNamePlate.offsetMax.y);
         }
         else
         {
@@ -262,7 +262,7 @@ public class Story_controller_ver2 : MonoBehaviour {
             CNameRight.text = DI.dialogEvent[currentAction].Characters[0].cName;
             RectTransform rightNamePlate = CNameRight.transform.parent.gameObject.GetComponent<RectTransform>();
             float rightPlateStart = 1572 - (CNameRight.text.Length - 1) * 56;
-            rightNamePlate.offsetMin = new Vector2(rightPlateStart, CNameRight.transform.parent.gameObject.GetComponent<RectTransform>().offsetMin.y);
+            rightNamePlate.offsetMin = new Vector2(rightPlateStart, rightNamePlate.offsetMin.y);
         }
 
         foreach (DialogInfo.CharacterInfo _cInfo in DI.dialogEvent[currentAction].Characters)

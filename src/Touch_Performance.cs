@@ -28,10 +28,9 @@ public class Touch_Performance : MonoBehaviour
 
             for (int i = 0; i < touchCount; i++)
             {
-                Vector3 effectPos;
                 // z = 5 is the distance from the camera, so effects are placed 5 units in front of
                 // it.
-                effectPos = myCamera.ScreenToWorldPoint(new Vector3(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y, 5));
+                Vector3 effectPos = myCamera.ScreenToWorldPoint(new Vector3(Input.GetTouch(i).position.x, Input.GetTouch(i).position.y, 5));
                 if (Input.GetTouch(i).phase == TouchPhase.Began)
                 {
                     // In the Game_Play scene only the hold effect is spawned, without the tap
@@ -60,9 +59,7 @@ public class Touch_Performance : MonoBehaviour
         {
             if (Input.GetMouseButtonDown(0))
             {
-                Vector3 effectPos;
-
-                effectPos = myCamera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 5));
+                Vector3 effectPos = myCamera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 5));
                 if (Application.loadedLevelName != "Game_Play")
                 {
                     Instantiate(touch, effectPos, transform.rotation);
